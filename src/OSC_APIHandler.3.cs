@@ -30,6 +30,26 @@ namespace DalteLio
         static DateTime notification_date_time;
         static bool m_got_notification = false;
         static bool m_enable_test_api = false;
+        static HttpClient HttpClient;
+        int m_preview_width = 0;
+        int m_preview_height = 0;
+
+        /// <summary>
+        /// Sends the update, link and offline requests to their test endpoints when enabled.
+        /// </summary>
+        public void Enable_Test_HTTP(bool enable)
+        {
+            m_enable_test_api = enable;
+        }
+
+        /// <summary>
+        /// The operating system name and version that the version check reports.
+        /// </summary>
+        static String getOSInfo()
+        {
+            return Environment.OSVersion.VersionString;
+        }
+
         /// <summary>
         /// Posts a usage report to the update server as form data, using the test endpoint when
         /// m_enable_test_api is set. It returns the raw response body, or an empty string when an
