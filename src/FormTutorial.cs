@@ -1,6 +1,5 @@
 #region
 
-using AlphaBlendTextBox;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System;
