@@ -1,3 +1,5 @@
+using VCCoreServicePK;
+
 namespace DalteLio
 {
     /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using VCCoreServicePK;
 
 /// <summary>
 /// Thin managed wrapper over one native engine object. Every method forwards to the native side
