@@ -1,8 +1,6 @@
 using System;
 using Newtonsoft.Json;
-using MACTrackBarLib;
 using RoundedButton;
-using Utility;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Net.Http;
@@ -332,7 +330,7 @@ namespace DalteLio
                                 }
                                 catch (System.FormatException)
                                 {
-                                    DalteLio.DebugPrint("Parse notification datetime got FormatException");
+                                    DebugPrint("Parse notification datetime got FormatException");
                                 }
                             }
                         }
@@ -369,7 +367,7 @@ namespace DalteLio
             // negative; fractions are truncated.
             TimeSpan ts = ts1.Subtract(ts2).Duration();
             int execution_time = (int)ts.TotalSeconds;
-            DalteLio.DebugPrint("total execution time = " + execution_time.ToString());
+            DebugPrint("total execution time = " + execution_time.ToString());
             // Blocks until the offline report completes.
             string result = Osc_api_handler_inst.Send_Offline_notify(execution_time, camera_fw_version, camera_vid, camera_pid).Result;
             DebugPrint("Client_offline reuslt: " + result);

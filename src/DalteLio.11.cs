@@ -11,101 +11,6 @@ namespace DalteLio
 {
     public partial class DalteLio : Form
     {
-        private Label labelDisplayMode;
-        private Label labelEffect;
-        private Label labelEV;
-        private Label labelFlicker;
-        private Label labelLighting;
-        private Label label3DNR;
-        private Label labelGamma;
-        private RoundedButton.RoundedButton buttonAuto;
-        private RoundedButton.RoundedButton button60HZ;
-        private RoundedButton.RoundedButton button50HZ;
-        private ToolStripMenuItem autoTrackingToolStripMenuItem;
-        private ToolStripMenuItem deleteToolStripMenuItem;
-        private MenuStrip menuStrip;
-        private ToolStripMenuItem EditToolStripMenuItem;
-        private ToolStripMenuItem ClearRectToolStripMenuItem;
-        private ToolStripMenuItem AboutToolStripMenuItem;
-        private ToolStripMenuItem CheckUpdateToolStripMenuItem;
-        private ToolStripMenuItem detectBodyToolStripMenuItem;
-        private ToolStripMenuItem removeAllROIsToolStripMenuItem;
-        private Panel panelTopBorder;
-        private Panel panelCaption;
-        private Panel panelOptions;
-        private Label labelAutoDetect;
-        private Label labelTools;
-        private Label labelImageMirror;
-        private RoundedButton.RoundedButton buttonRetry;
-        private Label labelConnectionError;
-        private NotifyIcon notifyIcon;
-        private ToolStripMenuItem restorToolStripMenuItem;
-        private ToolStripMenuItem exitToolStripMenuItem;
-        private CustomComboBox.CustomComboBox customComboBoxPresets;
-        private ToolStripMenuItem pinToolStripMenuItem;
-        private ToolStripMenuItem testOptionsToolStripMenuItem;
-        private Panel panelMainUpper;
-        private Panel panelMainLower;
-        private RoundedButton.RoundedButton roundedButtonFOV3;
-        private RoundedButton.RoundedButton roundedButtonEditBasePosition;
-        private RoundedButton.RoundedButton roundedButtonFOV2;
-        private RoundedButton.RoundedButton roundedButtonCancel;
-        private RoundedButton.RoundedButton roundedButtonOK;
-        private Button buttonNotification;
-        private Label labelAppName;
-        private RoundedButton.RoundedButton roundedButtonFOV1;
-        private Label labelAutoTracking;
-        private ToolStripMenuItem issueReportToolStripMenuItem;
-        private ToolStripMenuItem manualToolStripMenuItem;
-        private RoundedButton.RoundedButton roundedButtonAutoTracking;
-        private RoundedButton.RoundedButton roundedButtonAutoDetect;
-        private ToolStripMenuItem autoTrackingToolStripMenuItem1;
-        private ToolStripMenuItem detectBodyToolStripMenuItem1;
-        private ToolStripMenuItem autoTrackingToolStripMenuItem2;
-        private ToolStripMenuItem SaveROItoolStripMenuItem;
-        private ToolStripMenuItem aboutToolStripMenuItem1;
-        private ToolStripMenuItem loadConfigurationToolStripMenuItem;
-        private ToolStripMenuItem languageToolStripMenuItem;
-        private Label labelProjection;
-        private RoundedButton.RoundedButton buttonIgnoreArea;
-        private Label labelShowProtectedArea;
-        private PictureBox pictureBoxShowProtectedArea;
-        private Label labelEditingIgnoreArea;
-        private ToolStripMenuItem toolStripMenuItemProtectarea;
-        private Color m_button_color = Color.FromArgb(45, 190, 0);
-        private static NativeWindow m_WindowCreator;
-        #region Delegate
-        private static IVCCoreService IVCCoreService_inst;
-        private static OSC_APIHandler Osc_api_handler_inst;
-        private delegate_ delegate_show_notification;
-        private delegate_with_int_val delegate_show_fw_update;
-        #endregion
-        #region resource and form
-        public static ResourceLoader m_resource_loader;
-        private static FormNavigator m_form_navigator;
-        public static JSONHandler json_handler_inst;
-        private JSONHandler.StringLocalizations m_localized_strings;
-        private static Timer m_NotifyAnimation_timer;
-        private static string m_current_culture_name;
-        #endregion
-        private bool m_show_wer_form = false;
-        private bool m_downloading_update = false;
-        private bool m_show_studio_update = false;
-        static private int panelMainUpper_height;
-        static private int panelMainLower_height;
-        static private int m_currentDisplaymode;
-        static private bool m_auto_detect_enabled;
-        static private bool m_auto_detect_tracking_enabled;
-        static private int m_context_menu_offset;
-        static private int m_NotifyAnimation_idx;
-        static private bool direct_link;
-        static private bool m_new_detect_layout_button_enable;
-        static private bool m_mouse_enter_new_detect;
-        static private bool m_mouse_enter_new_tracking;
-        static private bool m_render_error_showed;
-        static private bool m_draw_ignore_rect;
-        static private bool m_enter_edit_ignore_mode;
-
         private void ChangeFormsFont(string font_style)
         {
             labelDisplayMode.Font = new Font(font_style, 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
@@ -261,17 +166,6 @@ namespace DalteLio
             // Keys not consumed above, including non-arrow keys in modes 0 and 2, keep their
             // normal Windows Forms handling.
             return base.ProcessCmdKey(ref msg, keyData);
-        }
-
-        /// <summary>
-        /// Accepts only absolute http or https URIs. A null, empty, relative or other-scheme link
-        /// returns false, so callers use their fixed fallback page instead.
-        /// </summary>
-        private static bool IsWebLink(string link)
-        {
-            Uri uri;
-            return Uri.TryCreate(link, UriKind.Absolute, out uri) &&
-                   (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
         }
 
         private void issueReportToolStripMenuItem_Click(object sender, EventArgs e)

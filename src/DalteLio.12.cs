@@ -8,7 +8,6 @@ using System.IO;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Zeroconf;
 
 namespace DalteLio
 {

@@ -9,26 +9,10 @@ namespace DalteLio
 {
     public partial class DalteLio : Form
     {
-        static NativeWindow m_WindowCreator;
-        static IVCCoreService IVCCoreService_inst;
         private delegate void delegate_with_int_val(int value);
-        private delegate_with_int_val delegate_UVCEntry;
-        private delegate_with_int_val delegate_show_base_position_button;
-        private delegate_with_int_val delegate_show_fov_button_for_180;
         public delegate void delegate_();
-        private delegate_ delegate_enter_simple_UI;
-        private delegate_ delegate_leave_simple_UI;
-        private delegate_ delegate_default_large_navigator;
-        private delegate_ delegate_set_init_display_mode;
-        private delegate_ delegate_start_auto_detect_light_animation;
-        private delegate_ delegate_stop_auto_detect_face_animation;
-        private delegate_with_int_val delegate_set_roi_records;
         public delegate void delegate_with_float(float value);
-        public delegate_with_float delegate_show_edit_video_window;
         public delegate void delegate_with_bool(bool enable);
-        private delegate_with_bool delegate_enable_mirror;
-        public delegate_ delegate_update_display_mode;
-        private delegate_with_bool delegate_show_protected_area_box;
         public delegate void delegate_with_two_int_val(int value1, int value2);
         public delegate void delegate_with_long(long value);
 

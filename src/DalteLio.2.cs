@@ -810,61 +810,61 @@ namespace DalteLio
 
             foreach (int item in current_group)
             {
-                if (item == (int)eDisplayMode.Compose)
+                if (item == (int)cupola360_ControlCore.DisplayMode.ITEM_COMPOSE)
                 {
                     buttonComposeMode.Location = new System.Drawing.Point(m_display_mode_button_startpos_x_simple, m_display_mode_button_startpos_y_simple);
                     buttonComposeMode.Show();
                 }
 
-                if (item == (int)eDisplayMode.Focus)
+                if (item == (int)cupola360_ControlCore.DisplayMode.ITEM_FOCUS_MANUAL)
                 {
                     buttonFocusMode.Location = new System.Drawing.Point(m_display_mode_button_startpos_x_simple, m_display_mode_button_startpos_y_simple);
                     buttonFocusMode.Show();
                 }
 
-                if (item == (int)eDisplayMode.Bodyfit)
+                if (item == (int)cupola360_ControlCore.DisplayMode.ITEM_BODY_FIT)
                 {
                     buttonDisplayModeBodyfit.Location = new System.Drawing.Point(m_display_mode_button_startpos_x_simple, m_display_mode_button_startpos_y_simple);
                     buttonDisplayModeBodyfit.Show();
                 }
 
-                if (item == (int)eDisplayMode.Audiofit)
+                if (item == (int)cupola360_ControlCore.DisplayMode.ITEM_AUDIO_FIT)
                 {
                     buttonDisplayModeAudiofit.Location = new System.Drawing.Point(m_display_mode_button_startpos_x_simple, m_display_mode_button_startpos_y_simple);
                     buttonDisplayModeAudiofit.Show();
                 }
 
-                if (item == (int)eDisplayMode.Grid)
+                if (item == (int)cupola360_ControlCore.DisplayMode.ITEM_GRID)
                 {
                     buttonGridMode.Location = new System.Drawing.Point(m_display_mode_button_startpos_x_simple, m_display_mode_button_startpos_y_simple);
                     buttonGridMode.Show();
                 }
 
-                if (item == (int)eDisplayMode.PIP)
+                if (item == (int)cupola360_ControlCore.DisplayMode.ITEM_PIP)
                 {
                     buttonPipMode.Location = new System.Drawing.Point(m_display_mode_button_startpos_x_simple, m_display_mode_button_startpos_y_simple);
                     buttonPipMode.Show();
                 }
 
-                if (item == (int)eDisplayMode.Speaker)
+                if (item == (int)cupola360_ControlCore.DisplayMode.ITEM_SPEAKTOR)
                 {
                     buttonSpeakerMode.Location = new System.Drawing.Point(m_display_mode_button_startpos_x_simple, m_display_mode_button_startpos_y_simple);
                     buttonSpeakerMode.Show();
                 }
 
-                if (item == (int)eDisplayMode.Topdown)
+                if (item == (int)cupola360_ControlCore.DisplayMode.ITEM_TOPDOWN)
                 {
                     buttonTopdownMode.Location = new System.Drawing.Point(m_display_mode_button_startpos_x_simple, m_display_mode_button_startpos_y_simple);
                     buttonTopdownMode.Show();
                 }
 
-                if (item == (int)eDisplayMode.Panorama)
+                if (item == (int)cupola360_ControlCore.DisplayMode.ITEM_360)
                 {
                     button360Mode.Location = new System.Drawing.Point(m_display_mode_button_startpos_x_simple, m_display_mode_button_startpos_y_simple);
                     button360Mode.Show();
                 }
 
-                if (item == (int)eDisplayMode.MultiPIP)
+                if (item == (int)cupola360_ControlCore.DisplayMode.ITEM_MULTIPIP)
                 {
                     buttonMultiPIPMode.Location = new System.Drawing.Point(m_display_mode_button_startpos_x_simple, m_display_mode_button_startpos_y_simple);
                     buttonMultiPIPMode.Show();

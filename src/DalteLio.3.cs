@@ -8,7 +8,6 @@ using Newtonsoft.Json.Linq;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
 using System.Net.Http;
-using Zeroconf;
 
 using System.Windows.Forms.VisualStyles;
 using System.IO.Compression;

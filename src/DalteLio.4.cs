@@ -1,5 +1,3 @@
-using AlphaBlendTextBox;
-using AsControls;
 using CustomComboBox;
 using Microsoft.Win32;
 using System;
@@ -513,7 +511,7 @@ namespace DalteLio
         {
             if (json_handler_inst.GetDefaultLargeNavigator() && !m_form_navigator.IsLargeNavigator())
             {
-                this.m_form_navigator.buttonSplit_Click(this, new System.EventArgs());
+                m_form_navigator.buttonSplit_Click(this, new System.EventArgs());
             }
         }
 

@@ -6,7 +6,6 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using Zeroconf;
 
 namespace DalteLio
 {
@@ -674,7 +673,7 @@ namespace DalteLio
         {
             // Does nothing when compose is already active, so repeated clicks do not rebuild the
             // layout.
-            if (m_currentDisplaymode != DisplayModeIndex.Compose_Mode_ID)
+            if (m_currentDisplaymode != (int)cupola360_ControlCore.DisplayMode.ITEM_COMPOSE)
             {
                 // An in-progress rectangle edit is finished before the mode changes, so it is not
                 // left attached to the previous layout.
@@ -682,7 +681,7 @@ namespace DalteLio
                 {
                     EndTransformRect();
                 }
-                m_currentDisplaymode = DisplayModeIndex.Compose_Mode_ID;
+                m_currentDisplaymode = (int)cupola360_ControlCore.DisplayMode.ITEM_COMPOSE;
                 HidePinOption(m_is_group_compose_mode_enabled);
 
                 // create new layout for compose mode

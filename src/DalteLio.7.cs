@@ -1,15 +1,9 @@
-using AlphaBlendTextBox;
-using Cupola360_STA;
-using Cupola360_STA.DeviceList;
-using Cupola360_STA.UpdateApp;
-using Cupola360_STA.Window;
 using Newtonsoft.Json;
 using RoundedButton;
 using System;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
-using ZeroconfService;
 using CustomComboBox;
 
 namespace DalteLio

@@ -8,7 +8,6 @@ using System.Net.Sockets;
 using System.Drawing;
 using System.Drawing.Imaging;
 using Microsoft.Win32;
-using Zeroconf;
 using System.Collections.Generic;
 using System.Reflection;
 using Newtonsoft.Json;

@@ -2,7 +2,6 @@ namespace DalteLio
 {
     using ZBobb;
     using CustomComboBox;
-    using Common_RPCAPI;
     using RoundedButton;
     using System;
     using System.Collections.Generic;
@@ -10,9 +9,6 @@ namespace DalteLio
     using System.Linq;
     using System.Net.NetworkInformation;
     using System.Threading;
-    using Zeroconf;
-    using net.mactora.OscApi;
-    using BonjourAdapter;
     using Microsoft.Win32;
     using Newtonsoft.Json.Linq;
     using System.Net.Http;
@@ -25,116 +21,15 @@ namespace DalteLio
 
     public partial class DalteLio : Form
     {
-        static NativeWindow m_WindowCreator;
-        static IVCCoreService IVCCoreService_inst;
-        static OSC_APIHandler Osc_api_handler_inst;
-
-        delegate void delegate_with_int_val(int val);
-        delegate_with_int_val delegate_show_fw_update;
-        delegate_with_int_val delegate_change_preset_sel;
-
-        static int m_denoise_value = 50;
-        static int m_gamma_value = 50;
-        static int m_lighting_value = 0;
-        static int m_EV_value = 0;
-
-        static FormBackdoor m_form_backdoor;
-        static FormNavigator m_form_navigator;
-        public static JSONHandler json_handler_inst;
-        static List <JSONHandler.PresetItems> m_preset_list;
-
-        JSONHandler.StringLocalizations m_localized_strings;
-
-        static Queue<float> m_ev_queued_value = new Queue<float>(); // Network queue
-        static Queue<int> m_gamma_queued_value = new Queue<int>();  // Network queue
-        static object m_monitor = new object();     // for syncing ev/gamma queue
-        static string m_current_culture_name;
-
-        #region Components
-
-        private AlphaBlendTextBox alphaBlendTextBoxGamma;
-        private AlphaBlendTextBox alphaBlendTextBox3DNR;
-        private AlphaBlendTextBox alphaBlendTextBoxLighting;
-
-        private XComponent.SliderBar.MACTrackBar trackBarLighting;
-        private XComponent.SliderBar.MACTrackBar trackBar3DNR;
-        private XComponent.SliderBar.MACTrackBar trackBarEV;
-        private XComponent.SliderBar.MACTrackBar trackBarGamma;
-
-        private System.Windows.Forms.ToolStripMenuItem autoTrackingToolStripMenuItem;
-        private System.Windows.Forms.MenuStrip menuStrip;
-        private System.Windows.Forms.ToolStripMenuItem detectBodyToolStripMenuItem;
-        private System.Windows.Forms.Panel panelTopBorder;
-        private System.Windows.Forms.Panel panelCaption;
-        private System.Windows.Forms.Panel panelOptions;
-        private System.Windows.Forms.Panel panelNavigatorContainer;
-        private System.Windows.Forms.Panel panelAdvancedSetting;
-        private System.Windows.Forms.Panel panelConnectionError;
-        private RoundedButton buttonRetry;
-        private System.Windows.Forms.Label labelConnectionError;
-        private System.Windows.Forms.PictureBox pictureBoxConnectionError;
-        private CustomComboBox customComboBoxPresets;
-        private System.Windows.Forms.ToolStripMenuItem pinToolStripMenuItem;
-        private System.Windows.Forms.Panel panelMainUpper;
-        private System.Windows.Forms.Panel panelMainLower;
-        private RoundedButton roundedButtonFOV3;
-        private RoundedButton roundedButtonEditBasePosition;
-        private RoundedButton roundedButtonFOV2;
-        private RoundedButton roundedButtonCancel;
-        private System.Windows.Forms.Panel panelMainMiddle;
-
-        private System.Windows.Forms.Button buttonNotification;
-        private RoundedButton roundedButtonFOV1;
-        private System.Windows.Forms.ToolStripMenuItem autoTrackingToolStripMenuItem1;
-        private System.Windows.Forms.ToolStripMenuItem detectBodyToolStripMenuItem1;
-        private System.Windows.Forms.ToolStripMenuItem autoTrackingToolStripMenuItem2;
-        private System.Windows.Forms.Button buttonResetEffect;
-
-        private System.Windows.Forms.Label labelEditingIgnoreArea;
-        private System.Windows.Forms.ToolStripMenuItem toolStripMenuItemProtectarea;
-#endregion
-
-        Color m_button_color = Color.White;
-        static string base_pos_string = "";
-
-        static int panelMainUpper_height = 40;
-        static int panelMainLower_height = 40;
-
-        static int m_currentDisplaymode = 0;
-        //For camera control firmware launches with low version, config to AUTO/50/60 flicker
-        static int m_currentFlickerSetting = 0;
-        static bool m_connected_to_LAN = false;
-
-        //Buttons and functions for edit base position
-        static int m_actual_width;           //The actual video camera resolution
-        static bool m_true_exit = false;     //When exit in windowed mode
         static int m_preset_custom_id = -1;  //The id for preset "Custom"
         static int m_previous_preset_id = -1;//The last custom preset
 
-        static bool m_check_preset_name = true; //Don't change the focus preset value when string json from AP
-
         static bool m_apply_custom_value = false; //Forbid the initial trigger when start
-        static bool m_enter_edit_base_mode = false; //When click Edit Base Position
-        static bool m_is_manual_focus_mode = false; //To check in normal or manual focus mode
-        static bool m_is_360_fov = false; //Spherical or 360
-        static float m_video_ratio = 1f; //The video ratio of 360 == 2/1
 
         static int m_context_menu_offset = 90; //The context menu offset to fit the panel height
-        static int m_pre_FOV_setting = 0; //The previous base position and FOV
-        static int m_current_FOV_setting = 0; //The current editing base position and FOV
-        static int m_FOV1_value = 60; //The global value of FOV1
-        static int m_FOV2_value = 90; //The global value of FOV2
-        static int m_FOV3_value = 120; //The global value of FOV3
-        static int m_previous_base_position_offset = 0; //The temp value of the previous base position offset
-        static int m_current_base_position_offset = 0; //The temp value to calculate the current editing base position offset
 
         //Gamma in firmware or windows software
         static bool m_use_camera_gamma = false;
-
-        //Use IP to connect
-        static bool direct_link = false;
-
-        static bool m_enter_edit_ignore_mode;
 
         void CheckUpdateToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -951,7 +846,7 @@ namespace DalteLio
             roundedButtonEditBasePosition.Text = base_pos_string;
             // The button widens to 140 on hover to show its label, and the font is fitted to the
             // text; when the mouse leaves, it shrinks back to a 30 by 30 icon.
-            roundedButtonEditBasePosition.Font = GetAdjustedFont(CreateGraphics(), base_pos_string, roundedButtonEditBasePosition.Font, 110.0f, 9, 3, true);
+            roundedButtonEditBasePosition.Font = GetAdjustedFont(CreateGraphics(), base_pos_string, roundedButtonEditBasePosition.Font, 110, 9, 3, true);
             roundedButtonEditBasePosition.Size = new System.Drawing.Size(140, 30);
         }
 

@@ -56,10 +56,7 @@ namespace DalteLio {
         static bool m_enable_speaker_mode = false;
         static bool m_enable_single_speaker_mode = false;
         static bool m_is_single_speaker_mode = false;
-        static int m_preset_custom_id = 0;
-        static int m_previous_preset_id = 0;
         static bool m_check_preset_name = true;
-        static bool m_apply_custom_value = true;
         static bool m_enable_system_tray = false;
         static bool m_rect_transforming = false;
         static bool m_auto_detect_enabled = false;
@@ -73,7 +70,6 @@ namespace DalteLio {
         /// This is the ratio of render width to video width. InitFocusModeParam recomputes it.
         /// </summary>
         static float m_video_ratio = 0.25f;
-        static int m_context_menu_offset = 0;
 
         static int m_pre_FOV_setting = 2;
         static int m_current_FOV_setting = 2;
@@ -105,10 +101,6 @@ namespace DalteLio {
         static string camera_vid = "";
         static string camera_pid = "";
         static string customer_name = "";
-
-        public static ResourceLoader m_resource_loader;
-
-        static bool m_use_camera_gamma = true;
 
         static int roi_min = 0;
         static int roi_max = 0;
@@ -157,8 +149,6 @@ namespace DalteLio {
         static float video_pan_weight = 0.0f;
 
         static bool always_trans_speaker_mode = false;
-
-        public static JSONHandler json_handler_inst;
 
         static bool m_new_detect_layout = false;
         static bool m_new_detect_layout_button_enable = false;
