@@ -11,5 +11,5 @@ cd bin
 if [ -n "${DISPLAY:-}" ]; then
   exec mono DalteLio.exe "$@"
 else
-  exec xvfb-run -a -s "-screen 0 1600x1000x24" mono DalteLio.exe "$@"
+  exec xvfb-run -a -s "-screen 0 1920x1280x24" mono DalteLio.exe "$@"
 fi
