@@ -12,10 +12,12 @@ namespace DalteLio
     public class NativeWindow
     {
         /// <summary>
-        /// A plain child window: the core paints it directly, so it is not double-buffered.
+        /// A plain child window: the core paints it directly, so it is not double-buffered. Its
+        /// paint, size and mouse messages go to the creator.
         /// </summary>
         class VideoWindow : Control
         {
+            public NativeWindow creator;
             public bool is_edit_window;
 
             protected override void OnPaint(PaintEventArgs e)
@@ -32,7 +34,47 @@ namespace DalteLio
                 if (is_edit_window) DalteLio.static_inst.OnSubWindowResize();
                 else DalteLio.static_inst.OnMainWindowResize();
             }
+
+            protected override void OnMouseDown(MouseEventArgs e)
+            {
+                base.OnMouseDown(e);
+                Focus();
+                if (is_edit_window) creator.EditMouseDown(e);
+                else if (e.Button == MouseButtons.Right) DalteLio.static_inst.OnMainWindowMouseRDown(e.X, e.Y);
+                else if (e.Button == MouseButtons.Left) DalteLio.static_inst.OnMainWindowMouseLDown(e.X, e.Y);
+            }
+
+            protected override void OnMouseMove(MouseEventArgs e)
+            {
+                base.OnMouseMove(e);
+                if (is_edit_window) creator.EditMouseMove(e);
+                else DalteLio.static_inst.OnMainWindowMouseMove(e.X, e.Y);
+            }
+
+            protected override void OnMouseUp(MouseEventArgs e)
+            {
+                base.OnMouseUp(e);
+                if (is_edit_window) creator.EditMouseUp(e);
+                else if (e.Button == MouseButtons.Left) DalteLio.static_inst.OnMainWindowMouseLUp(e.X, e.Y);
+            }
+
+            protected override void OnMouseDoubleClick(MouseEventArgs e)
+            {
+                base.OnMouseDoubleClick(e);
+                if (is_edit_window && e.Button == MouseButtons.Left) creator.EditDoubleClick(e);
+            }
+
+            protected override void OnMouseLeave(EventArgs e)
+            {
+                base.OnMouseLeave(e);
+                if (is_edit_window) creator.ShowTips(null);
+            }
         }
+
+        /// <summary>
+        /// What a left drag in the edit window does.
+        /// </summary>
+        enum Drag { None, Core, BasePosition, MoveIcon, FixedRect, MoveRect, ResizeRect }
 
         VideoWindow window;
         float size_ratio = 1f;
@@ -46,13 +88,18 @@ namespace DalteLio
         bool auto_detect_on;
         int rect_min_side_length;
         int base_position_offset;
+        int crop_y_offset;
+        Drag drag;
+        Point drag_start;
+        Rectangle drag_rect;
+        string tips;
 
         /// <summary>
         /// Makes a child window of the given size inside the parent and returns its handle.
         /// </summary>
         public IntPtr create(IntPtr parent_hwnd, string name, int width, int height, bool visible, bool is_edit_window)
         {
-            window = new VideoWindow { Name = name, Size = new Size(width, height), BackColor = Color.Black, Visible = visible, is_edit_window = is_edit_window };
+            window = new VideoWindow { creator = this, Name = name, Size = new Size(width, height), BackColor = Color.Black, Visible = visible, is_edit_window = is_edit_window };
             Control.FromHandle(parent_hwnd).Controls.Add(window);
             window.BringToFront();
             return window.Handle;
@@ -86,6 +133,7 @@ namespace DalteLio
         {
             actual_video_size = new Size(width, height);
             this.crop_ratio = crop_ratio;
+            crop_y_offset = (int)((height - width / 6) * crop_ratio);
         }
 
         /// <summary>
@@ -114,5 +162,192 @@ namespace DalteLio
         /// The base position offset in window pixels, where a base-position drag starts from.
         /// </summary>
         public void SetCurrectBasePositionOffset(int offset) { base_position_offset = offset; }
+
+        // The edit window's mouse, by editing mode: 0 draws rects through the core (in PIP mode a
+        // drag on the fixed rect moves it), 1 drags the base position sideways, 2 moves the manual
+        // focus rect, 3 moves or resizes the transformed rect, 4 draws nothing. The 180-degree move
+        // icon is dragged up and down in any mode.
+
+        Rectangle FrameToWindow(Rectangle r)
+        {
+            return new Rectangle((int)(r.X * size_ratio), (int)(r.Y * size_ratio), (int)(r.Width * size_ratio), (int)(r.Height * size_ratio));
+        }
+
+        Rectangle FixedRect()
+        {
+            int x = 0, y = 0, w = 0, h = 0;
+            DalteLio.static_inst.GetFocusModeManualRect(ref x, ref y, ref w, ref h);
+            return new Rectangle(x, y, w, h);
+        }
+
+        Rectangle TransformingRect()
+        {
+            int x = 0, y = 0, w = 0, h = 0;
+            DalteLio.static_inst.GetTransformingRect(ref x, ref y, ref w, ref h);
+            return new Rectangle(x, y, w, h);
+        }
+
+        /// <summary>
+        /// The transformed rect where it shows, shifted by the base position.
+        /// </summary>
+        Rectangle ShownTransformingRect()
+        {
+            Rectangle r = FrameToWindow(TransformingRect());
+            int width = Math.Max(1, window.ClientSize.Width);
+            r.X = ((r.X + base_position_offset) % width + width) % width;
+            return r;
+        }
+
+        bool FixedRectEditable()
+        {
+            return !editing_ignore_rect && (editing_mode == 2 || (editing_mode == 0 && pip_mode));
+        }
+
+        Rectangle MoveIconRect()
+        {
+            int x = 0, y = 0, w = 0, h = 0;
+            DalteLio.static_inst.GetViewMoveIconRect(ref x, ref y, ref w, ref h);
+            return new Rectangle(x, y, w, h);
+        }
+
+        void EditMouseDown(MouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Right)
+            {
+                DalteLio.static_inst.OnSubWindowMouseRDown(e.X, e.Y, editing_mode != 4);
+                return;
+            }
+            if (e.Button != MouseButtons.Left)
+            {
+                return;
+            }
+            drag_start = e.Location;
+            if (move_icon_enabled && !is_360 && MoveIconRect().Contains(e.Location))
+            {
+                drag = Drag.MoveIcon;
+                drag_rect = new Rectangle(0, crop_y_offset, 0, 0);
+            }
+            else if (editing_mode == 1)
+            {
+                drag = Drag.BasePosition;
+            }
+            else if (FixedRectEditable() && FrameToWindow(FixedRect()).Contains(e.Location))
+            {
+                drag = Drag.FixedRect;
+                drag_rect = FixedRect();
+            }
+            else if (editing_mode == 3)
+            {
+                Rectangle shown = ShownTransformingRect();
+                drag_rect = TransformingRect();
+                if (new Rectangle(shown.Right - 10, shown.Bottom - 10, 20, 20).Contains(e.Location)) drag = Drag.ResizeRect;
+                else if (shown.Contains(e.Location)) drag = Drag.MoveRect;
+            }
+            else if (editing_mode == 0)
+            {
+                drag = Drag.Core;
+                DalteLio.static_inst.OnSubWindowMouseLDown(e.X, e.Y);
+            }
+        }
+
+        void EditMouseMove(MouseEventArgs e)
+        {
+            int dx = (int)((e.X - drag_start.X) / size_ratio);
+            int dy = (int)((e.Y - drag_start.Y) / size_ratio);
+            int rect_offset = 0;
+            switch (drag)
+            {
+                case Drag.None:
+                    ShowTips(Hovered(e.Location));
+                    break;
+                case Drag.Core:
+                    DalteLio.static_inst.OnSubWindowMouseMove(e.X, e.Y);
+                    break;
+                case Drag.BasePosition:
+                    DalteLio.static_inst.OnEditBasePositionValueChanged(base_position_offset + e.X - drag_start.X, ref rect_offset);
+                    break;
+                case Drag.MoveIcon:
+                    crop_y_offset = Math.Max(0, Math.Min(actual_video_size.Height - actual_video_size.Width / 6, drag_rect.Y + dy));
+                    DalteLio.static_inst.Set180CropYoffset(crop_y_offset);
+                    break;
+                case Drag.FixedRect:
+                    DalteLio.static_inst.SetFocusModeManualRect(
+                        Math.Max(0, Math.Min(actual_video_size.Width - drag_rect.Width, drag_rect.X + dx)),
+                        Math.Max(0, Math.Min(actual_video_size.Height - drag_rect.Height, drag_rect.Y + dy)), drag_rect.Width, drag_rect.Height);
+                    break;
+                case Drag.MoveRect:
+                    DalteLio.static_inst.SetTransformingRect(drag_rect.X + dx,
+                        Math.Max(0, Math.Min(actual_video_size.Height - drag_rect.Height, drag_rect.Y + dy)), drag_rect.Width, drag_rect.Height);
+                    break;
+                case Drag.ResizeRect:
+                    DalteLio.static_inst.SetTransformingRect(drag_rect.X, drag_rect.Y,
+                        Math.Max(rect_min_side_length, drag_rect.Width + dx), Math.Min(actual_video_size.Height - drag_rect.Y, Math.Max(rect_min_side_length, drag_rect.Height + dy)));
+                    break;
+            }
+        }
+
+        void EditMouseUp(MouseEventArgs e)
+        {
+            if (e.Button != MouseButtons.Left)
+            {
+                return;
+            }
+            if (drag == Drag.Core)
+            {
+                DalteLio.static_inst.OnSubWindowMouseLUp(e.X, e.Y);
+            }
+            else if (drag == Drag.BasePosition)
+            {
+                base_position_offset += e.X - drag_start.X;
+            }
+            drag = Drag.None;
+        }
+
+        void EditDoubleClick(MouseEventArgs e)
+        {
+            bool is_tracked = false, is_detect = false;
+            int idx = 0;
+            if ((editing_mode == 0 || editing_mode == 3) && !editing_ignore_rect &&
+                DalteLio.static_inst.FindRectOnSubWindow(e.X, e.Y, ref is_tracked, ref is_detect, ref idx))
+            {
+                DalteLio.static_inst.StartTransform(is_tracked, idx);
+            }
+        }
+
+        /// <summary>
+        /// The tips for what is under the mouse: the fixed rect, the presenter, a detected rect.
+        /// </summary>
+        string Hovered(Point p)
+        {
+            if (editing_ignore_rect || editing_mode == 1 || editing_mode == 4)
+            {
+                return null;
+            }
+            if (FixedRectEditable() && FrameToWindow(FixedRect()).Contains(p))
+            {
+                return pip_mode ? "presenter" : "fixed";
+            }
+            bool is_tracked = false, is_detect = false;
+            int idx = 0;
+            if (DalteLio.static_inst.FindRectOnSubWindow(p.X, p.Y, ref is_tracked, ref is_detect, ref idx))
+            {
+                if (pip_mode && DalteLio.static_inst.IsPIPModePresenter(idx)) return "presenter";
+                if (is_detect && auto_detect_on) return "detected";
+            }
+            return null;
+        }
+
+        void ShowTips(string what)
+        {
+            if (what == tips)
+            {
+                return;
+            }
+            tips = what;
+            if (what == "fixed") DalteLio.static_inst.ShowFixedRectTips();
+            else if (what == "presenter") DalteLio.static_inst.ShowPresenterRectTips();
+            else if (what == "detected") DalteLio.static_inst.ShowDetectRectTips();
+            else DalteLio.static_inst.HideMouseTips();
+        }
     }
 }

@@ -133,8 +133,7 @@ class SimulatedCore
     int transforming = -1;
     bool auto_detect;
     bool detect_tracking;
-    bool editing_ignore;
-    readonly List<Rectangle> pending_ignore = new List<Rectangle>();
+    List<Rectangle> editing_areas;
     Point? drag_start;
     Rectangle drag_rect;
     int base_offset;
@@ -171,13 +170,14 @@ class SimulatedCore
         }
     }
 
+    /// <summary>
+    /// Called from the wrapper's finalizer as well: it only stops the logging, whose file closes
+    /// with the process.
+    /// </summary>
     public void Delete()
     {
-        Call("delete_IVCCoreService");
-        Disconnect(camera_is_lan);
         lock (sync)
         {
-            log.Dispose();
             log = null;
         }
     }
@@ -454,6 +454,13 @@ class SimulatedCore
 
     public void RemoveRect(int idx)
     {
+        List<Rectangle> areas = editing_areas;
+        if (areas != null)
+        {
+            if (idx >= 0 && idx < areas.Count) areas.RemoveAt(idx);
+            Refresh();
+            return;
+        }
         lock (sync)
         {
             if (!Valid(idx))
@@ -494,18 +501,12 @@ class SimulatedCore
     /// </summary>
     public void ClearRects()
     {
-        bool had_areas;
         lock (sync)
         {
             rects.Clear();
             transforming = -1;
-            had_areas = ignore_rects.Count > 0;
-            ignore_rects.Clear();
         }
-        if (had_areas)
-        {
-            Raise(e => e.ProtectedAreaShows(false));
-        }
+        SetIgnoreRects(new List<Rectangle>());
         Changed();
     }
 
@@ -622,36 +623,48 @@ class SimulatedCore
         Changed();
     }
 
-    // Protected areas
+    // Protected areas. While they are edited, the drawn and deleted areas change a working copy
+    // that EndIgnoreEditing keeps or drops.
 
     public void StartIgnoreEditing()
     {
-        editing_ignore = true;
-        pending_ignore.Clear();
+        lock (sync)
+        {
+            editing_areas = ignore_rects.ToList();
+        }
+        Refresh();
     }
 
     public void EndIgnoreEditing(bool merge)
     {
-        editing_ignore = false;
-        if (merge)
+        List<Rectangle> edited = editing_areas;
+        editing_areas = null;
+        if (merge && edited != null)
         {
-            pending_ignore.ForEach(AddIgnoreRect);
+            SetIgnoreRects(edited);
         }
-        pending_ignore.Clear();
+        Refresh();
+    }
+
+    void SetIgnoreRects(List<Rectangle> areas)
+    {
+        bool had;
+        lock (sync)
+        {
+            had = ignore_rects.Count > 0;
+            ignore_rects.Clear();
+            ignore_rects.AddRange(areas);
+        }
+        if (had != areas.Count > 0)
+        {
+            Raise(e => e.ProtectedAreaShows(areas.Count > 0));
+        }
         Refresh();
     }
 
     public void AddIgnoreRect(Rectangle r)
     {
-        lock (sync)
-        {
-            ignore_rects.Add(r);
-        }
-        if (ignore_rects.Count == 1)
-        {
-            Raise(e => e.ProtectedAreaShows(true));
-        }
-        Refresh();
+        SetIgnoreRects(ignore_rects.Concat(new[] { r }).ToList());
     }
 
     public void RectToProtectedArea(int idx)
@@ -736,9 +749,9 @@ class SimulatedCore
         r.X = Math.Min(r.X, c.frame_width - r.Width);
         r.Y = Math.Min(r.Y, c.frame_height - r.Height);
         r = Shown(c, r, true);
-        if (editing_ignore)
+        if (editing_areas != null)
         {
-            pending_ignore.Add(r);
+            editing_areas.Add(r);
             Refresh();
         }
         else
@@ -756,12 +769,14 @@ class SimulatedCore
             return false;
         }
         Point p = ToFrame(window, x, y);
-        for (int i = rects.Count - 1; i >= 0; i--)
+        List<Rectangle> areas = editing_areas;
+        List<Rectangle> shown = areas ?? rects.ConvertAll(r => r.bounds);
+        for (int i = shown.Count - 1; i >= 0; i--)
         {
-            if (Shown(camera, rects[i].bounds, false).Contains(p))
+            if (Shown(camera, shown[i], false).Contains(p))
             {
-                is_tracked = rects[i].tracked;
-                is_detect = rects[i].detected;
+                is_tracked = areas == null && rects[i].tracked;
+                is_detect = areas == null && rects[i].detected;
                 idx = i;
                 return true;
             }
@@ -841,7 +856,7 @@ class SimulatedCore
             lock (sync)
             {
                 shown_rects = rects.ToList();
-                shown_ignore = ignore_rects.Concat(pending_ignore).ToList();
+                shown_ignore = (editing_areas ?? ignore_rects).ToList();
             }
             if (draw_ignore_rects)
             {
@@ -867,7 +882,7 @@ class SimulatedCore
             {
                 using (Pen pen = new Pen(Color.FromArgb(253, 254, 0), 2))
                 {
-                    g.DrawRectangle(pen, Scale(Shown(c, manual_rect, false), sx, sy));
+                    g.DrawRectangle(pen, Scale(manual_rect, sx, sy));
                 }
             }
             using (Pen pen = new Pen(Color.White, 1))

@@ -226,5 +226,42 @@ namespace DalteLio.Tests
             Call(main, handler, main, EventArgs.Empty);
             Pump(200);
         }
+
+        public static IVCCoreService Core(DalteLio main) { return Get<IVCCoreService>(main, "IVCCoreService_inst"); }
+        public static NativeWindow Creator(DalteLio main) { return Get<NativeWindow>(main, "m_WindowCreator"); }
+
+        /// <summary>
+        /// The edit window the core draws into, and a point of the frame in it.
+        /// </summary>
+        public static Control EditWindow(DalteLio main) { return Control.FromHandle(Get<IntPtr>(main, "m_mainHwnd")); }
+
+        public static System.Drawing.Point InWindow(DalteLio main, int frame_x, int frame_y)
+        {
+            float ratio = EditWindow(main).ClientSize.Width / 3840f;
+            return new System.Drawing.Point((int)(frame_x * ratio), (int)(frame_y * ratio));
+        }
+
+        /// <summary>
+        /// A mouse message to a window, as Windows Forms hands it to the control.
+        /// </summary>
+        public static void Mouse(Control window, string what, MouseButtons button, System.Drawing.Point p, int clicks = 1)
+        {
+            Call(window, "On" + what, new MouseEventArgs(button, clicks, p.X, p.Y, 0));
+            Pump(50);
+        }
+
+        public static void Drag(Control window, System.Drawing.Point from, System.Drawing.Point to)
+        {
+            Mouse(window, "MouseDown", MouseButtons.Left, from);
+            Mouse(window, "MouseMove", MouseButtons.Left, new System.Drawing.Point((from.X + to.X) / 2, (from.Y + to.Y) / 2));
+            Mouse(window, "MouseMove", MouseButtons.Left, to);
+            Mouse(window, "MouseUp", MouseButtons.Left, to);
+        }
+
+        public static void Key(DalteLio main, Keys key)
+        {
+            Call(main, "ProcessCmdKey", new Message(), key);
+            Pump(50);
+        }
     }
 }
