@@ -1,15 +1,25 @@
 #!/usr/bin/env bash
-# Builds the program if needed and starts it under Mono from the output folder. The core stand-in
-# reads the simulated cameras in stubs/sim-cameras.json unless DALTELIO_SIM_CAMERAS names another
-# file. Without a display it runs under xvfb-run.
+# Builds the program if needed and starts it under Mono from the output folder, with its
+# stand-ins: the core reads the simulated cameras in stubs/sim-cameras.json unless
+# DALTELIO_SIM_CAMERAS names another file, and the update, links, offline-notice and report
+# services answer from stubs/services/services.json on 127.0.0.1 (port DALTELIO_SERVICES_PORT, default
+# 8765), keeping what they receive in DALTELIO_SERVICES_DIR (default /tmp/daltelio-services).
+# Without a display it runs under xvfb-run.
 set -euo pipefail
 cd "$(dirname "$0")"
-dotnet build DalteLio.csproj -nologo -v q > /dev/null
+dotnet build DalteLio.csproj -nologo -v q -clp:ErrorsOnly
 export DALTELIO_SIM_CAMERAS="${DALTELIO_SIM_CAMERAS:-$PWD/stubs/sim-cameras.json}"
+export DALTELIO_SERVICES_DIR="${DALTELIO_SERVICES_DIR:-/tmp/daltelio-services}"
+port="${DALTELIO_SERVICES_PORT:-8765}"
+# The service settings point at the stand-in: https://<host>.example/... becomes http://127.0.0.1:<port>/<host>/...
+sed -E "s#https://([a-z.]+)\.example/#http://127.0.0.1:$port/\1/#" src/App.config > bin/DalteLio.exe.config
+python3 stubs/services/services.py "$port" stubs/services/services.json "$DALTELIO_SERVICES_DIR" &
+services=$!
+trap 'kill $services' EXIT
 export MONO_IOMAP=all LANG=en_US.UTF-8
 cd bin
 if [ -n "${DISPLAY:-}" ]; then
-  exec mono DalteLio.exe "$@"
+  mono DalteLio.exe "$@"
 else
-  exec xvfb-run -a -s "-screen 0 1920x1280x24" mono DalteLio.exe "$@"
+  xvfb-run -a -s "-screen 0 1920x1280x24" mono DalteLio.exe "$@"
 fi

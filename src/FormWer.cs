@@ -166,14 +166,14 @@ namespace DalteLio
                 // Files are sorted newest first, so index 1 is the second-newest file in this
                 // folder. Subfolders such as minidump are not returned by GetFiles.
                 log_info = log_dir.GetFiles().OrderByDescending(f => f.LastWriteTime).ElementAt(1);
-                log_filepath = path + @"\" + log_info.ToString();
+                log_filepath = path + @"\" + log_info.Name;
             }
 
             if (dumped)
             {
                 var dump_dir = new DirectoryInfo(minidump_folder);
                 dump_info = dump_dir.GetFiles().OrderByDescending(f => f.LastWriteTime).First();
-                dump_filepath = minidump_folder + @"\" + dump_info.ToString();
+                dump_filepath = minidump_folder + @"\" + dump_info.Name;
             }
 
             bool zipfile_valid = false;
@@ -188,13 +188,13 @@ namespace DalteLio
                     {
                         if (logged)
                         {
-                            archive.CreateEntryFromFile(log_filepath, log_info.ToString());
+                            archive.CreateEntryFromFile(log_filepath, log_info.Name);
                             DalteLio.static_inst.DebugPrint("log compression done");
                         }
 
                         if (dumped)
                         {
-                            archive.CreateEntryFromFile(dump_filepath, dump_info.ToString());
+                            archive.CreateEntryFromFile(dump_filepath, dump_info.Name);
                             DalteLio.static_inst.DebugPrint("dump compression done");
                         }
 
@@ -220,7 +220,7 @@ namespace DalteLio
                 string file_name = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " error.zip";
                 // Result blocks only this worker thread. UploadErrorReport catches its own errors,
                 // so the result is either the server's reply or "failed.".
-                var result = UploadErrorReport("https://reports.example/1/version/send", alphaBlendTextBoxReason.Text, file_name, fileBytes).Result;
+                var result = UploadErrorReport(Properties.Settings.Default.report_upload_url, alphaBlendTextBoxReason.Text, file_name, fileBytes).Result;
                 DalteLio.static_inst.DebugPrint("send wer finished, reuslt: " + result);
             }
 

@@ -40,10 +40,10 @@ namespace DalteLio
                     string s_url;
 
                     String model = "FTI";
-                    s_url = "https://admin.vendor.example/2/company/no/" + model + "?lang=" + lan_code;
+                    s_url = Properties.Settings.Default.links_url + model + "?lang=" + lan_code;
                     if(m_enable_test_api == true)
                     {
-                        s_url = "https://admin.vendor.example/2/company/no/" + model + "?lang=" + lan_code;
+                        s_url = Properties.Settings.Default.links_url + model + "?lang=" + lan_code;
                     }
                     string username_pass_encoded = (s_url ?? "");
                     try

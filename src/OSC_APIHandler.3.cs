@@ -71,10 +71,10 @@ namespace DalteLio
                     try
                     {
 
-                        String api_url = "https://update.example/1.5/version/check";
+                        String api_url = Properties.Settings.Default.offline_notice_url;
                         if (m_enable_test_api)
                         {
-                            api_url = "https://update.example/1.5/version/check_test";
+                            api_url = Properties.Settings.Default.offline_notice_url + "_test";
                         }
                         string SendAddress = api_url ?? "";
                         client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));

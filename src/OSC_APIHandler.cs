@@ -26,10 +26,10 @@ namespace DalteLio
                 try
                 {
 
-                    string m_url = "https://admin.updates.example/1.5/version/check";
+                    string m_url = Properties.Settings.Default.update_check_url;
                     if(m_enable_test_api == true)
                     {
-                        m_url = "https://admin.updates.example/1.5/version/check_test";
+                        m_url = Properties.Settings.Default.update_check_url + "_test";
                     }
 
                     string url = m_url ?? "";
@@ -104,7 +104,7 @@ namespace DalteLio
                                     m_result_json.data.versionObj.uri != null
                                     )
                                 {
-                                    new_studio_download_url = "https://storage.updates.example/" + 
+                                    new_studio_download_url = Properties.Settings.Default.storage_url + 
                                                                             m_result_json.data.versionObj.uri;
 
                                 }
@@ -117,7 +117,7 @@ namespace DalteLio
                                         m_result_json.data.fwVersionObj.uri != null
                                         )
                                     {
-                                        new_fw_download_url = "https://storage.updates.example/" + 
+                                        new_fw_download_url = Properties.Settings.Default.storage_url + 
                                                                                 m_result_json.data.fwVersionObj.uri;
 
                                     }

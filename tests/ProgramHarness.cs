@@ -152,8 +152,15 @@ namespace DalteLio.Tests
         /// </summary>
         public static DalteLio Start(bool wait_for_video = true)
         {
-            // The core stand-in stands for a device, whose state outlives the program.
-            foreach (Type type in Program.GetTypes().Where(t => !t.IsGenericTypeDefinition && !t.FullName.StartsWith("SimulatedCore")))
+            // A closed main window still sends its offline notice from a thread of its own, as a
+            // process does before it ends.
+            if (DalteLio.static_inst != null && DalteLio.static_inst.IsDisposed)
+            {
+                WaitFor(() => Log().Any(l => l.Contains("Client_offline reuslt")), "the last run's offline notice");
+            }
+            // The core stand-in stands for a device, whose state outlives the program, and the
+            // settings for the exe's config file.
+            foreach (Type type in Program.GetTypes().Where(t => !t.IsGenericTypeDefinition && !t.FullName.StartsWith("SimulatedCore") && !t.FullName.StartsWith("DalteLio.Properties")))
             {
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
                 {
@@ -227,6 +234,27 @@ namespace DalteLio.Tests
             Pump(200);
         }
 
+        public static Form Open(string name)
+        {
+            return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == name && f.Visible);
+        }
+
+        /// <summary>
+        /// Acts on a window once it shows, also a modal one whose message loop holds the caller.
+        /// </summary>
+        public static void WhenShown(string name, Action<Form> act)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                Form form = Open(name);
+                if (form == null) return;
+                timer.Dispose();
+                act(form);
+            };
+            timer.Start();
+        }
+
         public static IVCCoreService Core(DalteLio main) { return Get<IVCCoreService>(main, "IVCCoreService_inst"); }
         public static NativeWindow Creator(DalteLio main) { return Get<NativeWindow>(main, "m_WindowCreator"); }
 
@@ -262,6 +290,47 @@ namespace DalteLio.Tests
         {
             Call(main, "ProcessCmdKey", new Message(), key);
             Pump(50);
+        }
+    }
+
+    /// <summary>
+    /// The services stand-in (stubs/services/services.py) on a free port of 127.0.0.1, with the
+    /// program's service settings pointed at it as start.sh does.
+    /// </summary>
+    static class Services
+    {
+        static Process server;
+        public static string Folder;
+
+        public static void Start(string studio_version)
+        {
+            Stop();
+            Folder = Path.Combine(Path.GetTempPath(), "daltelio-services-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Folder);
+            string stubs = Path.GetFullPath(Path.Combine("..", "stubs", "services"));
+            string input = Path.Combine(Folder, "services.json");
+            File.WriteAllText(input, File.ReadAllText(Path.Combine(stubs, "services.json")).Replace("\"version\": \"1.1.0\"", "\"version\": \"" + studio_version + "\""));
+            System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            server = Process.Start(new ProcessStartInfo("python3", Path.Combine(stubs, "services.py") + " " + port + " " + input + " " + Folder) { UseShellExecute = false });
+            Environment.SetEnvironmentVariable("DALTELIO_SERVICES_DIR", Folder);
+            System.Configuration.SettingsBase settings = (System.Configuration.SettingsBase)App.Program.GetType("DalteLio.Properties.Settings").GetProperty("Default").GetValue(null);
+            foreach (System.Configuration.SettingsProperty setting in settings.Properties)
+            {
+                settings[setting.Name] = System.Text.RegularExpressions.Regex.Replace((string)setting.DefaultValue, "https://([a-z.]+)\\.example/", "http://127.0.0.1:" + port + "/$1/");
+            }
+            App.WaitFor(() =>
+            {
+                try { new System.Net.Sockets.TcpClient("127.0.0.1", port).Close(); return true; }
+                catch (System.Net.Sockets.SocketException) { return false; }
+            }, "the services stand-in");
+        }
+
+        public static void Stop()
+        {
+            if (server != null && !server.HasExited) server.Kill();
         }
     }
 }

@@ -12,5 +12,45 @@ namespace DalteLio.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://admin.updates.example/1.5/version/check")]
+        public string update_check_url {
+            get {
+                return ((string)(this["update_check_url"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://storage.updates.example/")]
+        public string storage_url {
+            get {
+                return ((string)(this["storage_url"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://admin.vendor.example/2/company/no/")]
+        public string links_url {
+            get {
+                return ((string)(this["links_url"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://update.example/1.5/version/check")]
+        public string offline_notice_url {
+            get {
+                return ((string)(this["offline_notice_url"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://reports.example/1/version/send")]
+        public string report_upload_url {
+            get {
+                return ((string)(this["report_upload_url"]));
+            }
+        }
     }
 }
