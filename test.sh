@@ -1,11 +1,12 @@
 #!/usr/bin/env bash
 # Builds the program and its tests, then runs the tests under Mono (in Xvfb) from the output
-# folder, with a HOME of their own. The runner is copied beside the tests and runs them in its own
-# application domain, so the program finds its files beside the exe as it does when started.
+# folder, with a HOME of their own and, where it can, in a network namespace of their own
+# (stubs/in-netns.sh). The runner is copied beside the tests and runs them in its own application
+# domain, so the program finds its files beside the exe as it does when started.
 set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build tests/DalteLio.Tests.csproj -nologo -v q
 packages="$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')"
 cp "$packages"/xunit.runner.console/2.9.3/tools/net48/* bin/
 cd bin
-HOME="$(mktemp -d)" MONO_IOMAP=all LANG=en_US.UTF-8 xvfb-run -a -s "-screen 0 1920x1280x24" mono xunit.console.exe DalteLio.Tests.dll -noappdomain "$@"
+HOME="$(mktemp -d)" MONO_IOMAP=all LANG=en_US.UTF-8 ../stubs/in-netns.sh xvfb-run -a -s "-screen 0 1920x1280x24" mono xunit.console.exe DalteLio.Tests.dll -noappdomain "$@"

@@ -10,7 +10,7 @@ namespace DalteLio
     {
         public bool TryPingDirectModeCamera()
         {
-            IPAddress direct_mode_gateway = IPAddress.Parse("192.168.47.1");
+            IPAddress direct_mode_gateway = IPAddress.Parse(Properties.Settings.Default.direct_mode_camera_address);
             Ping pingSender = new Ping();
             const int timeout = 1000;
             PingReply reply = pingSender.Send(direct_mode_gateway, timeout);

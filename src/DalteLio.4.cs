@@ -674,10 +674,54 @@ namespace DalteLio
             }
         }
 
+        /// <summary>
+        /// The step values are 1 = entering LAN mode, 2 = probe done, 3 = connecting, 4 =
+        /// connected and 5 = failed. Step 2 lists the cameras found, or shows the not-found error.
+        /// </summary>
         private void LANEntryUpdateUI(int step)
         {
-            if (step == 1 || step == 2 || step == 3 || step == 4)
+            if (step == 1 || step == 3) // enter LAN mode, or connect to the chosen camera
             {
+                if (step == 1)
+                {
+                    IVCCoreService_inst.DisconnectToCameraUVC(false);
+                    BacktoGeneralEntry();
+                    buttonRetry.Hide();
+                    pictureBoxConnectionError.Hide();
+                }
+                DisposeMDNSLabels();
+                labelConnectionError.ForeColor = SystemColors.Control;
+                labelConnectionError.Text = step == 1 ? m_localized_strings.msg_searching : m_localized_strings.connect_msg;
+                labelConnectionError.Location = new Point(panelConnectionError.Width / 2 - labelConnectionError.Width / 2, labelConnectionError.Location.Y);
+            }
+            else if (step == 2) // probe done
+            {
+                if (GenerateMDNSLabels())
+                {
+                    foreach (Label label in mdns_labels)
+                    {
+                        label.BringToFront();
+                    }
+                }
+                else
+                {
+                    LANEntryUpdateUI(5);
+                }
+            }
+            else if (step == 4) // connected (show video)
+            {
+                DebugPrint("LAN connect succeeded");
+                panelConnectionError.Hide();
+            }
+            else if (step == 5) // cannot find or connect the camera
+            {
+                DebugPrint("Cannot find LAN camera...");
+                labelConnectionError.ForeColor = Color.Red;
+                labelConnectionError.Text = m_localized_strings.error_msg_not_find;
+                labelConnectionError.Location = new Point(panelConnectionError.Width / 2 - labelConnectionError.Width / 2, labelConnectionError.Location.Y);
+                pictureBoxConnectionError.Location = new Point(labelConnectionError.Location.X - pictureBoxConnectionError.Width - 5, pictureBoxConnectionError.Location.Y);
+                pictureBoxConnectionError.Show();
+                IVCCoreService_inst.DisconnectToCameraLAN(true);
             }
         }
 

@@ -654,7 +654,7 @@ namespace DalteLio
             }
             else
             {
-                m_lan_camera_ip = "192.168.47.1";
+                m_lan_camera_ip = Properties.Settings.Default.direct_mode_camera_address;
                 LANEntry_connect();
             }
         }

@@ -507,7 +507,10 @@ namespace DalteLio
             // EditToolStripMenuItem
             //
             EditToolStripMenuItem.BackColor = Color.FromArgb(((int) (((byte) (39)))), ((int) (((byte) (40)))), ((int) (((byte) (45)))));
-            EditToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { detectBodyToolStripMenuItem1, autoTrackingToolStripMenuItem2, ClearRectToolStripMenuItem, loadConfigurationToolStripMenuItem, SaveROItoolStripMenuItem });
+            EditToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { detectBodyToolStripMenuItem1, autoTrackingToolStripMenuItem2, ClearRectToolStripMenuItem, loadConfigurationToolStripMenuItem, SaveROItoolStripMenuItem,
+                new ToolStripMenuItem("LAN camera", null, LANToolStripMenuItem_Click, "LANToolStripMenuItem") { BackColor = Color.FromArgb(39, 40, 45), ForeColor = SystemColors.Control },
+                new ToolStripMenuItem("USB camera", null, UVCToolStripMenuItem_Click, "UVCToolStripMenuItem") { BackColor = Color.FromArgb(39, 40, 45), ForeColor = SystemColors.Control },
+                new ToolStripMenuItem("Disconnect", null, DisconnectToolStripMenuItem_Click, "DisconnectToolStripMenuItem") { BackColor = Color.FromArgb(39, 40, 45), ForeColor = SystemColors.Control } });
             EditToolStripMenuItem.ForeColor = SystemColors.Control;
             EditToolStripMenuItem.Name = "EditToolStripMenuItem";
             EditToolStripMenuItem.Size = new Size(41, 20);

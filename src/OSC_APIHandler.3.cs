@@ -30,6 +30,9 @@ namespace DalteLio
         static DateTime notification_date_time;
         static bool m_got_notification = false;
         static bool m_enable_test_api = false;
+        // One per thread: HTTPPost replaces it and adds its headers on every call, and the OSC
+        // sends run on threads of their own.
+        [ThreadStatic]
         static HttpClient HttpClient;
         int m_preview_width = 0;
         int m_preview_height = 0;

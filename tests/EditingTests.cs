@@ -56,7 +56,7 @@ namespace DalteLio.Tests
                 Assert.True(App.Get<Control>(main, "roundedButtonFOV3").Visible);
                 App.Click(main, "roundedButtonFOV3_Click");
                 Assert.EndsWith("SetCameraVerticalFOV(-256)", LastLine("SetCameraVerticalFOV").Trim());
-                App.Call(main, "Delegate_close_this");
+                App.Close(main);
 
                 App.SetCameras(App.Camera);
                 main = App.Start();

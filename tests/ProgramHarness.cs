@@ -68,7 +68,7 @@ namespace DalteLio.Tests
                 finally
                 {
                     // The main window is closed the way its Exit does, so its threads and camera stop.
-                    foreach (DalteLio main in Application.OpenForms.OfType<DalteLio>().Where(f => !f.IsDisposed).ToList()) Call(main, "Delegate_close_this");
+                    foreach (DalteLio main in Application.OpenForms.OfType<DalteLio>().Where(f => !f.IsDisposed).ToList()) Close(main);
                     foreach (Form form in Application.OpenForms.Cast<Form>().ToList()) form.Dispose();
                     done.Set();
                 }
@@ -152,11 +152,15 @@ namespace DalteLio.Tests
         /// </summary>
         public static DalteLio Start(bool wait_for_video = true)
         {
-            // A closed main window still sends its offline notice from a thread of its own, as a
-            // process does before it ends.
+            // A closed main window still ends its online checks and sends its offline notice from
+            // threads of its own, as a process does before it ends.
             if (DalteLio.static_inst != null && DalteLio.static_inst.IsDisposed)
             {
-                WaitFor(() => Log().Any(l => l.Contains("Client_offline reuslt")), "the last run's offline notice");
+                WaitFor(() =>
+                {
+                    string[] log = Log();
+                    return log.Any(l => l.Contains("Client_offline reuslt")) && OnlineChecksDone(log);
+                }, "the last run's online checks and offline notice", 60);
             }
             // The core stand-in stands for a device, whose state outlives the program, and the
             // settings for the exe's config file.
@@ -183,6 +187,22 @@ namespace DalteLio.Tests
             if (wait_for_video) WaitFor(() => (bool)Get(main, "m_first_frame_arrived") && Get<Control>(main, "customComboBoxPresets").Enabled, "the first frame");
             Pump(300);
             return main;
+        }
+
+        static bool OnlineChecksDone(string[] log)
+        {
+            return log.Count(l => l.Contains("Send vid:")) == log.Count(l => l.Contains("Get_client_links reuslt"));
+        }
+
+        /// <summary>
+        /// Exits the program the way its Exit does, once its online checks have answered (they
+        /// post to the window when they end).
+        /// </summary>
+        public static void Close(DalteLio main)
+        {
+            WaitFor(() => OnlineChecksDone(Log()), "the online checks", 60);
+            Pump(300);
+            Call(main, "Delegate_close_this");
         }
 
         public static bool TutorialShown;

@@ -41,7 +41,7 @@ namespace DalteLio.Tests
                 App.Call(StudioPrompt(), "roundedButtonCancel_Click", null, System.EventArgs.Empty);
                 Assert.Equal(1, App.Registry().GetValue("no_ask_update_studio"));
                 Assert.Equal(Newer, App.Registry().GetValue("no_ask_studio_ver"));
-                App.Call(main, "Delegate_close_this");
+                App.Close(main);
 
                 main = App.Start();
                 App.WaitFor(() => App.Get<bool>(main, "m_got_online_notify_result"), "the version check");
@@ -100,7 +100,7 @@ namespace DalteLio.Tests
                 Services.Start("1.0.0");
                 App.NewMachine();
                 App.Install("\"enable_tutorial\":false");
-                App.Call(App.Start(), "Delegate_close_this");
+                App.Close(App.Start());
                 App.Registry().SetValue("last_run_properly", 0);
                 string previous = new DirectoryInfo(App.Documents).GetFiles("*.log").OrderByDescending(f => f.LastWriteTime).First().Name;
 

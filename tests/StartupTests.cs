@@ -80,7 +80,7 @@ namespace DalteLio.Tests
                 App.Install("\"enable_tutorial\":false");
                 DalteLio main = App.Start();
                 App.Click(main, "buttonGridMode_Click");
-                App.Call(main, "Delegate_close_this");
+                App.Close(main);
 
                 Assert.Equal(1, App.Registry().GetValue("last_run_properly"));
                 Assert.Equal(4, (int)JObject.Parse(File.ReadAllText(Path.Combine(App.AppData, "Custom config.json")))["default_display_mode"]);

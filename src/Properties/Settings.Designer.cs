@@ -14,6 +14,14 @@ namespace DalteLio.Properties {
         }
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("192.168.47.1")]
+        public string direct_mode_camera_address {
+            get {
+                return ((string)(this["direct_mode_camera_address"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("https://admin.updates.example/1.5/version/check")]
         public string update_check_url {
             get {
