@@ -47,6 +47,7 @@ namespace DalteLio.Tests
             invoker = created;
             Environment.SetEnvironmentVariable("DALTELIO_SIM_CAMERAS", CamerasFile);
             Application.ThreadException += (sender, e) => Errors.Enqueue(e.Exception);
+            Services.Point(9);
         }
 
         /// <summary>
@@ -336,16 +337,25 @@ namespace DalteLio.Tests
             probe.Stop();
             server = Process.Start(new ProcessStartInfo("python3", Path.Combine(stubs, "services.py") + " " + port + " " + input + " " + Folder) { UseShellExecute = false });
             Environment.SetEnvironmentVariable("DALTELIO_SERVICES_DIR", Folder);
-            System.Configuration.SettingsBase settings = (System.Configuration.SettingsBase)App.Program.GetType("DalteLio.Properties.Settings").GetProperty("Default").GetValue(null);
-            foreach (System.Configuration.SettingsProperty setting in settings.Properties)
-            {
-                settings[setting.Name] = System.Text.RegularExpressions.Regex.Replace((string)setting.DefaultValue, "https://([a-z.]+)\\.example/", "http://127.0.0.1:" + port + "/$1/");
-            }
+            Point(port);
             App.WaitFor(() =>
             {
                 try { new System.Net.Sockets.TcpClient("127.0.0.1", port).Close(); return true; }
                 catch (System.Net.Sockets.SocketException) { return false; }
             }, "the services stand-in");
+        }
+
+        /// <summary>
+        /// Points the service settings at a port of 127.0.0.1; with no stand-in there the
+        /// requests fail at once, as with no network.
+        /// </summary>
+        public static void Point(int port)
+        {
+            System.Configuration.SettingsBase settings = (System.Configuration.SettingsBase)App.Program.GetType("DalteLio.Properties.Settings").GetProperty("Default").GetValue(null);
+            foreach (System.Configuration.SettingsProperty setting in settings.Properties)
+            {
+                settings[setting.Name] = System.Text.RegularExpressions.Regex.Replace((string)setting.DefaultValue, "https://([a-z.]+)\\.example/", "http://127.0.0.1:" + port + "/$1/");
+            }
         }
 
         public static void Stop()
