@@ -799,7 +799,13 @@ class SimulatedCore
             {
                 DrawScene(g, c, 1f, 1f, false);
             }
+            // The folder is a Windows path. The program checks for the file with System.IO, which
+            // MONO_IOMAP maps, and loads it with GDI+, which takes the path as it is: both get one.
             frame.Save(data_folder + "snapshot.jpg", ImageFormat.Jpeg);
+            using (FileStream file = File.Create(data_folder + "snapshot.jpg"))
+            {
+                frame.Save(file, ImageFormat.Jpeg);
+            }
         }
         Raise(e => e.SnapShotSaved());
     }
