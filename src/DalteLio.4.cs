@@ -522,8 +522,8 @@ namespace DalteLio
                 DebugPrint("Merge navigator.");
 
                 // A form must stop being top-level before it can be hosted inside a panel's
-                // Controls.
-                m_form_navigator.TopLevel = false;
+                // Controls. It is set only when it changes: Mono hides a form given the value it has.
+                if (m_form_navigator.TopLevel) m_form_navigator.TopLevel = false;
                 m_form_navigator.TopMost = false;
                 panelMainLower.Controls.Remove(m_form_navigator);
                 panelNavigatorContainer.Controls.Add(m_form_navigator);

@@ -201,9 +201,14 @@ namespace DalteLio.Tests
         /// </summary>
         public static void Close(DalteLio main)
         {
+            WaitForOnlineChecks();
+            Call(main, "Delegate_close_this");
+        }
+
+        public static void WaitForOnlineChecks()
+        {
             WaitFor(() => OnlineChecksDone(Log()), "the online checks", 60);
             Pump(300);
-            Call(main, "Delegate_close_this");
         }
 
         public static bool TutorialShown;
