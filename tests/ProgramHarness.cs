@@ -176,7 +176,7 @@ namespace DalteLio.Tests
                 }
                 if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
             }
-            Activator.CreateInstance(Program.GetType("DalteLio.Program+DalteLioContext"), true);
+            Context = Activator.CreateInstance(Program.GetType("DalteLio.Program+DalteLioContext"), true);
             WaitFor(() => Application.OpenForms.OfType<DalteLio>().Any(f => f.Visible) || Tutorial() != null, "the tutorial or the main window");
             TutorialShown = Tutorial() != null;
             if (TutorialShown)
@@ -212,6 +212,11 @@ namespace DalteLio.Tests
         }
 
         public static bool TutorialShown;
+
+        /// <summary>
+        /// The application context of the last start, which holds the CPU monitor.
+        /// </summary>
+        public static object Context;
 
         public static Form Tutorial()
         {
