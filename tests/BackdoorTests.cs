@@ -12,11 +12,15 @@ namespace DalteLio.Tests
     /// </summary>
     public class BackdoorTests
     {
-        static Form Open_test_options(DalteLio main)
+        static DalteLio Start_with_test_options()
         {
+            App.NewMachine();
+            App.Install("\"enable_tutorial\":false");
+            App.Registry().SetValue("enable_backdoor", 1);
+            DalteLio main = App.Start();
             Assert.True(App.Get<ToolStripMenuItem>(main, "testOptionsToolStripMenuItem").Available);
             App.Click(main, "testOptionsToolStripMenuItem_Click");
-            return App.Open("FormBackdoor");
+            return main;
         }
 
         static void Enter(Form backdoor, string box, string text)
@@ -36,11 +40,8 @@ namespace DalteLio.Tests
         {
             App.Run(() =>
             {
-                App.NewMachine();
-                App.Install("\"enable_tutorial\":false");
-                App.Registry().SetValue("enable_backdoor", 1);
-                DalteLio main = App.Start();
-                Form backdoor = Open_test_options(main);
+                DalteLio main = Start_with_test_options();
+                Form backdoor = App.Open("FormBackdoor");
                 Assert.Equal("33", App.Get<Label>(backdoor, "labelLatencyValue").Text);
                 Assert.Equal("30", App.Get<Label>(backdoor, "labelInFPSValue").Text);
                 Assert.Equal("30", App.Get<Label>(backdoor, "labelOutFPSValue").Text);
@@ -144,11 +145,8 @@ namespace DalteLio.Tests
         {
             App.Run(() =>
             {
-                App.NewMachine();
-                App.Install("\"enable_tutorial\":false");
-                App.Registry().SetValue("enable_backdoor", 1);
-                DalteLio main = App.Start();
-                Form backdoor = Open_test_options(main);
+                DalteLio main = Start_with_test_options();
+                Form backdoor = App.Open("FormBackdoor");
 
                 Enter(backdoor, "textBoxAutoDetectInterval", "");
                 Assert.True(Logged("EnableAutoDetect(True, 200)"));
