@@ -1639,7 +1639,6 @@ namespace DalteLio
             roundedButtonFOV2.MouseLeave += OnMouseLeaveFOVButtons;
             AutoScaleDimensions = new SizeF(6F, 12F);
             AutoScaleMode = AutoScaleMode.Font;
-            AutoSize = true;
             BackColor = Color.Black;
             ClientSize = new Size(1290, 1060);
             Controls.Add(panelMain);

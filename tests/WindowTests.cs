@@ -152,6 +152,10 @@ namespace DalteLio.Tests
                 // The corner moved with the window, so the button comes up where it went down.
                 App.Call(main, "OnMouseUpRBcorner", corner, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
                 Assert.Equal(new Size(1100, 760), main.Size);
+                // The panels follow the window: the close button stays at its right edge.
+                Control close = App.Get<Control>(main, "pictureBoxClose");
+                Assert.Equal(main.ClientSize.Width, close.Parent.Width);
+                Assert.InRange(close.Right, main.ClientSize.Width - 40, main.ClientSize.Width);
 
                 Control effects = App.Get<Control>(main, "panelEffectContent");
                 App.Click(main, "buttonLessEffect_Click");
