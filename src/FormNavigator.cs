@@ -362,6 +362,9 @@ namespace DalteLio
                 }
             }
             else {
+                // The hide button shows before the form shrinks: Mono moves only visible controls
+                // with their anchors.
+                buttonHideDisplay.Show();
                 // 191 is the docked container height: the 30 px header plus the 161 px display
                 // panel.
                 DalteLio.static_inst.ChangePanelNavigatorContainerHeight(191);
@@ -377,7 +380,6 @@ namespace DalteLio
                     m_DisplayWindowCreator.ChangeWindowPos(m_DisplayHwnd, 0, 1, this.Width, panelDisplayWindow.Height, true);
                 }
                 buttonSplit.Image = icon_split_window;
-                buttonHideDisplay.Show();
                 buttonHideDisplay.Image = icon_expand_less;
                 // When docked, the form sits at (0, 1) inside its host.
                 Location = new Point(0, 1);

@@ -77,6 +77,7 @@ namespace DalteLio
         enum Drag { None, Core, BasePosition, MoveIcon, FixedRect, MoveRect, ResizeRect }
 
         VideoWindow window;
+        IntPtr handle;
         float size_ratio = 1f;
         Size actual_video_size;
         float crop_ratio;
@@ -102,12 +103,22 @@ namespace DalteLio
             window = new VideoWindow { creator = this, Name = name, Size = new Size(width, height), BackColor = Color.Black, Visible = visible, is_edit_window = is_edit_window };
             Control.FromHandle(parent_hwnd).Controls.Add(window);
             window.BringToFront();
-            return window.Handle;
+            handle = window.Handle;
+            return handle;
+        }
+
+        /// <summary>
+        /// The window behind a handle that create returned. Mono gives a window a new handle when
+        /// it moves to another parent, as the navigator's does, where Windows keeps the handle.
+        /// </summary>
+        Control Window(IntPtr hwnd)
+        {
+            return hwnd == handle ? window : Control.FromHandle(hwnd);
         }
 
         public void ShowWindow(IntPtr hwnd, bool show)
         {
-            Control window = Control.FromHandle(hwnd);
+            Control window = Window(hwnd);
             if (window != null)
             {
                 window.Visible = show;
@@ -116,7 +127,7 @@ namespace DalteLio
 
         public void ChangeWindowPos(IntPtr hwnd, int x, int y, int width, int height, bool show)
         {
-            Control window = Control.FromHandle(hwnd);
+            Control window = Window(hwnd);
             if (window != null)
             {
                 window.SetBounds(x, y, width, height);

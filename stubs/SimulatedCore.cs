@@ -113,8 +113,10 @@ class SimulatedCore
     public readonly List<string> wanted_names = new List<string>();
     public readonly List<string> wanted_pids = new List<string>();
     public readonly List<string> wanted_vids = new List<string>();
-    public IntPtr display_window;
-    public IntPtr edit_window;
+    // The windows behind the handles the program gives: Mono makes a new handle for a window
+    // that moves to another parent, where Windows keeps it.
+    public Control display_window;
+    public Control edit_window;
     public bool display_enabled;
     public bool edit_enabled;
     public Size output_size = new Size(1920, 1080);
@@ -419,7 +421,7 @@ class SimulatedCore
     /// </summary>
     public Rectangle MoveIconRect()
     {
-        Control window = Control.FromHandle(edit_window);
+        Control window = edit_window;
         SimCamera c = camera;
         if (window == null || c == null || c.fov_360)
         {
@@ -679,7 +681,7 @@ class SimulatedCore
 
     Control EditWindow()
     {
-        return camera != null ? Control.FromHandle(edit_window) : null;
+        return camera != null ? edit_window : null;
     }
 
     /// <summary>
@@ -833,7 +835,7 @@ class SimulatedCore
 
     public void Paint(bool edit)
     {
-        Control window = Control.FromHandle(edit ? edit_window : display_window);
+        Control window = edit ? edit_window : display_window;
         if (window == null)
         {
             return;
@@ -908,9 +910,8 @@ class SimulatedCore
     /// </summary>
     public void Refresh()
     {
-        foreach (IntPtr handle in new[] { edit_window, display_window })
+        foreach (Control window in new[] { edit_window, display_window })
         {
-            Control window = Control.FromHandle(handle);
             if (window != null && window.IsHandleCreated)
             {
                 window.BeginInvoke((MethodInvoker)window.Invalidate);

@@ -37,9 +37,9 @@ static class VCCoreServicePINVOKE
     public static void IVCCoreService_SetSpeakerClearTime(HandleRef self, int time_ms) { C(self, time_ms); }
     public static void IVCCoreService_SetAngleTolerance(HandleRef self, int angle) { C(self, angle); }
     public static bool IVCCoreService_GetIsVerticalFOVAdjustable(HandleRef self) { return C(self).Camera(c => c.vertical_fov_adjustable); }
-    public static void IVCCoreService_SetDisplayVideoWindow(HandleRef self, IntPtr hwnd) { C(self, hwnd).display_window = hwnd; }
+    public static void IVCCoreService_SetDisplayVideoWindow(HandleRef self, IntPtr hwnd) { C(self, hwnd).display_window = System.Windows.Forms.Control.FromHandle(hwnd); }
     public static void IVCCoreService_EnableDisplayVideoWindow(HandleRef self, bool enable) { C(self, enable).display_enabled = enable; }
-    public static void IVCCoreService_SetEditVideoWindow(HandleRef self, IntPtr hwnd) { C(self, hwnd).edit_window = hwnd; }
+    public static void IVCCoreService_SetEditVideoWindow(HandleRef self, IntPtr hwnd) { C(self, hwnd).edit_window = System.Windows.Forms.Control.FromHandle(hwnd); }
     public static void IVCCoreService_EnableEditVideoWindow(HandleRef self, bool enable) { C(self, enable).edit_enabled = enable; }
     public static void IVCCoreService_GetCurrentVideoWidthHeight(HandleRef self, ref int width, ref int height) { C(self).FrameSize(ref width, ref height); }
     public static void IVCCoreService_SetDisplaymode(HandleRef self, int mode) { C(self, (DisplayMode)mode).SetDisplayMode(mode); }

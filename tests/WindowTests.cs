@@ -92,9 +92,14 @@ namespace DalteLio.Tests
                 navigator.buttonSplit_Click(null, System.EventArgs.Empty);
                 Assert.True(navigator.IsLargeNavigator());
                 Assert.Same(App.Get<Control>(main, "panelMainLower"), navigator.Parent);
+                // The navigator's video window follows it into the large size.
+                Control video = App.Get<Control>(App.Get<NativeWindow>(navigator, "m_DisplayWindowCreator"), "window");
+                Assert.True(video.Visible);
+                Assert.Equal(navigator.Width, video.Width);
                 navigator.buttonSplit_Click(null, System.EventArgs.Empty);
                 Assert.False(navigator.IsLargeNavigator());
                 Assert.Same(container, navigator.Parent);
+                Assert.InRange(App.Get<Control>(navigator, "buttonHideDisplay").Right, navigator.Width - 10, navigator.Width);
                 App.Call(navigator, "buttonHideDisplay_Click", null, System.EventArgs.Empty);
                 Assert.Equal(30, container.Height);
                 App.Call(navigator, "buttonHideDisplay_Click", null, System.EventArgs.Empty);
