@@ -1062,6 +1062,9 @@ namespace DalteLio
         {
             if (disposing && (components != null))
             {
+                // Mono's NotifyIcon does not join the container it is made with, so it is disposed
+                // here; left to its finalizer, it takes the tray icon down after the display closes.
+                notifyIcon.Dispose();
                 components.Dispose();
             }
             base.Dispose(disposing);
