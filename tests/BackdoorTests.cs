@@ -30,11 +30,6 @@ namespace DalteLio.Tests
             App.Call(control, "OnKeyDown", new KeyEventArgs(Keys.Return));
         }
 
-        static bool Logged(string call)
-        {
-            return App.Log().Any(l => l.EndsWith("[core] " + call));
-        }
-
         [Fact]
         public void Each_setting_reaches_the_core_the_saved_ones_are_kept_and_the_sources_and_labels_work()
         {
@@ -76,7 +71,7 @@ namespace DalteLio.Tests
                 foreach (string[] box in boxes)
                 {
                     Enter(backdoor, box[0], box[1]);
-                    Assert.True(Logged(box[2]), box[2]);
+                    Assert.True(App.Logged(box[2]), box[2]);
                 }
                 // Check box, the core call a click on it makes, and its key.
                 string[][] checks =
@@ -96,7 +91,7 @@ namespace DalteLio.Tests
                 foreach (string[] check in checks)
                 {
                     App.Call(App.Get<CheckBox>(backdoor, check[0]), "OnClick", EventArgs.Empty);
-                    Assert.True(Logged(check[1]), check[1]);
+                    Assert.True(App.Logged(check[1]), check[1]);
                 }
 
                 // File source: a recorded stream chosen in the open dialog.
@@ -109,7 +104,7 @@ namespace DalteLio.Tests
                     controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
                 });
                 App.Get<Button>(backdoor, "buttonOpenFile").PerformClick();
-                Assert.True(Logged("ConnectToCameraLAN(" + clip + ", 8989)"));
+                Assert.True(App.Logged("ConnectToCameraLAN(" + clip + ", 8989)"));
                 App.Pump(300);
                 App.WaitFor(() => !App.Get<Control>(main, "panelConnectionError").Visible, "the file's video");
 
@@ -149,22 +144,22 @@ namespace DalteLio.Tests
                 Form backdoor = App.Open("FormBackdoor");
 
                 Enter(backdoor, "textBoxAutoDetectInterval", "");
-                Assert.True(Logged("EnableAutoDetect(True, 200)"));
+                Assert.True(App.Logged("EnableAutoDetect(True, 200)"));
                 Enter(backdoor, "textBoxAutoDetectInterval", "often");
-                Assert.True(Logged("EnableAutoDetect(True, 0)"));
+                Assert.True(App.Logged("EnableAutoDetect(True, 0)"));
                 Enter(backdoor, "textBoxAutoDetectInterval", "20000");
-                Assert.True(Logged("EnableAutoDetect(True, 10000)"));
+                Assert.True(App.Logged("EnableAutoDetect(True, 10000)"));
                 Assert.Equal("10000", App.Get<TextBox>(backdoor, "textBoxAutoDetectInterval").Text);
                 Enter(backdoor, "textBoxSpeakerLastingTime", "long");
-                Assert.True(Logged("SetSpeakerClearTime(10000)"));
+                Assert.True(App.Logged("SetSpeakerClearTime(10000)"));
                 Enter(backdoor, "textBoxSpeakerLastingTime", "5");
-                Assert.True(Logged("SetSpeakerClearTime(33)"));
+                Assert.True(App.Logged("SetSpeakerClearTime(33)"));
 
                 App.Get<TextBox>(backdoor, "textBoxToleranceMax").Text = "40";
                 Enter(backdoor, "textBoxToleranceMin", "5");
-                Assert.True(Logged("SetStableROITolerance(10, 40)"));
+                Assert.True(App.Logged("SetStableROITolerance(10, 40)"));
                 Enter(backdoor, "textBoxToleranceMin", "60");
-                Assert.False(Logged("SetStableROITolerance(60, 40)"));
+                Assert.False(App.Logged("SetStableROITolerance(60, 40)"));
                 Assert.Contains(App.Log(), l => l.Contains("SetStableROITolerance Invalid parameter: 60, 40"));
             });
         }

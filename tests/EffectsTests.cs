@@ -15,7 +15,6 @@ namespace DalteLio.Tests
     {
         static MACTrackBar Slider(DalteLio main, string name) { return App.Get<MACTrackBar>(main, name); }
         static string Text(DalteLio main, string name) { return App.Get<Control>(main, name).Text; }
-        static bool Logged(string call) { return App.Log().Any(l => l.Contains("[core] " + call)); }
 
         static void Enter(DalteLio main, string box, string handler, string text)
         {
@@ -44,9 +43,9 @@ namespace DalteLio.Tests
                 App.Call(main, "OnMouseDownButton50Hz", null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
                 App.Click(main, "buttonImageMirror_Click");
                 App.Click(main, "buttonProjection_Click");
-                App.WaitFor(() => Logged("SetEVValue(1.5)") && Logged("SetPowerlineLevel(1)"), "the queued EV and flicker");
-                Assert.True(Logged("SetLightRatio(True, 0.4)") && Logged("SetDenoiseLevel(True, 2)") && Logged("SetGammaRatio(True, 0.7)"));
-                Assert.True(Logged("EnableMirror(True)") && Logged("EnableYellowRectProjection(True)"));
+                App.WaitFor(() => App.Logged("SetEVValue(1.5)") && App.Logged("SetPowerlineLevel(1)"), "the queued EV and flicker");
+                Assert.True(App.Logged("SetLightRatio(True, 0.4)") && App.Logged("SetDenoiseLevel(True, 2)") && App.Logged("SetGammaRatio(True, 0.7)"));
+                Assert.True(App.Logged("EnableMirror(True)") && App.Logged("EnableYellowRectProjection(True)"));
                 Assert.Equal(new[] { "40", "45", "50", "1.50" }, new[] { Text(main, "alphaBlendTextBoxLighting"), Text(main, "alphaBlendTextBox3DNR"), Text(main, "alphaBlendTextBoxGamma"), Text(main, "alphaBlendTextBoxEV") });
 
                 App.Click(main, "buttonResetEffect_Click");

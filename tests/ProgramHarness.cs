@@ -235,6 +235,14 @@ namespace DalteLio.Tests
             }
         }
 
+        /// <summary>
+        /// Whether the core stand-in logged this call, with exactly these arguments.
+        /// </summary>
+        public static bool Logged(string call)
+        {
+            return Log().Any(l => l.EndsWith("[core] " + call));
+        }
+
         static FieldInfo Field(Type type, string name)
         {
             for (; type != null; type = type.BaseType)

@@ -27,14 +27,14 @@ namespace DalteLio.Tests
                 Queue<float> one_minute = App.Get<Queue<float>>(monitor, "cpu_usage_queue_one_min");
                 for (int i = 0; i < 59; i++) one_minute.Enqueue(90f);
                 App.WaitFor(() => Level(main) == 2, "a degrade");
-                Assert.Contains(App.Log(), l => l.EndsWith("[core] EnableFrameDrop(True)"));
-                Assert.Contains(App.Log(), l => l.EndsWith("[core] SetFrameDropCount(5)"));
+                Assert.True(App.Logged("EnableFrameDrop(True)"));
+                Assert.True(App.Logged("SetFrameDropCount(5)"));
 
                 // The last three minutes idle, but for the next sample.
                 Queue<float> three_minutes = App.Get<Queue<float>>(monitor, "cpu_usage_queue_three_min");
                 for (int i = 0; i < 179; i++) three_minutes.Enqueue(0f);
                 App.WaitFor(() => Level(main) == 3, "an upgrade");
-                Assert.Contains(App.Log(), l => l.EndsWith("[core] EnableFrameDrop(False)"));
+                Assert.True(App.Logged("EnableFrameDrop(False)"));
             });
         }
 
@@ -48,14 +48,14 @@ namespace DalteLio.Tests
                 DalteLio main = App.Start();
                 Assert.True(main.OnQoSDegrade());
                 Assert.True(main.OnQoSDegrade());
-                Assert.Contains(App.Log(), l => l.EndsWith("[core] EnableReinforcementDetect(False)"));
+                Assert.True(App.Logged("EnableReinforcementDetect(False)"));
                 Assert.True(main.OnQoSDegrade());
                 Assert.Equal(0, Level(main));
-                Assert.Contains(App.Log(), l => l.EndsWith("[core] SetFrameDropCount(2)"));
+                Assert.True(App.Logged("SetFrameDropCount(2)"));
                 Assert.False(main.OnQoSDegrade());
 
                 Assert.True(main.OnQoSUpgrade());
-                Assert.Contains(App.Log(), l => l.EndsWith("[core] EnableReinforcementDetect(True)"));
+                Assert.True(App.Logged("EnableReinforcementDetect(True)"));
                 Assert.True(main.OnQoSUpgrade());
                 Assert.True(main.OnQoSUpgrade());
                 Assert.Equal(3, Level(main));
