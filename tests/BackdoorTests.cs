@@ -14,8 +14,7 @@ namespace DalteLio.Tests
     {
         static DalteLio Start_with_test_options()
         {
-            App.NewMachine();
-            App.Install("\"enable_tutorial\":false");
+            App.NewMachineWithoutTutorial();
             App.Registry().SetValue("enable_backdoor", 1);
             DalteLio main = App.Start();
             Assert.True(App.Get<ToolStripMenuItem>(main, "testOptionsToolStripMenuItem").Available);

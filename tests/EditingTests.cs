@@ -26,8 +26,7 @@ namespace DalteLio.Tests
         {
             App.Run(() =>
             {
-                App.NewMachine();
-                App.Install("\"enable_tutorial\":false,\"grid_mode\":false,\"multi_pip_mode\":true");
+                App.NewMachineWithoutTutorial(",\"grid_mode\":false,\"multi_pip_mode\":true");
                 DalteLio main = App.Start();
                 Assert.DoesNotContain(4, App.Get<List<int>>(main, "m_enabled_display_mode_list"));
                 Assert.Contains(9, App.Get<List<int>>(main, "m_enabled_display_mode_list"));
@@ -49,8 +48,7 @@ namespace DalteLio.Tests
         {
             App.Run(() =>
             {
-                App.NewMachine();
-                App.Install("\"enable_tutorial\":false");
+                App.NewMachineWithoutTutorial();
                 App.SetCameras(App.Camera.Replace("}", ",\"fov_360\":false,\"vertical_fov_adjustable\":true}"));
                 DalteLio main = App.Start();
                 Assert.True(App.Get<Control>(main, "roundedButtonFOV3").Visible);
@@ -83,8 +81,7 @@ namespace DalteLio.Tests
         {
             App.Run(() =>
             {
-                App.NewMachine();
-                App.Install("\"enable_tutorial\":false,\"default_auto_detect\":false");
+                App.NewMachineWithoutTutorial(",\"default_auto_detect\":false");
                 DalteLio main = App.Start();
                 Control window = App.EditWindow(main);
                 Assert.False(App.Get<Control>(main, "pictureBoxShowProtectedArea").Visible);
@@ -118,8 +115,7 @@ namespace DalteLio.Tests
         {
             App.Run(() =>
             {
-                App.NewMachine();
-                App.Install("\"enable_tutorial\":false");
+                App.NewMachineWithoutTutorial();
                 DalteLio main = App.Start();
                 App.WaitFor(() => App.Core(main).GetRectsCount() == 2, "the detected faces");
 
@@ -144,8 +140,7 @@ namespace DalteLio.Tests
         {
             App.Run(() =>
             {
-                App.NewMachine();
-                App.Install("\"enable_tutorial\":false,\"default_auto_detect\":false");
+                App.NewMachineWithoutTutorial(",\"default_auto_detect\":false");
                 DalteLio main = App.Start();
                 Control window = App.EditWindow(main);
                 IVCCoreService core = App.Core(main);

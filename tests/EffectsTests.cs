@@ -24,8 +24,7 @@ namespace DalteLio.Tests
 
         static DalteLio Start(string presets = null)
         {
-            App.NewMachine();
-            App.Install("\"enable_tutorial\":false");
+            App.NewMachineWithoutTutorial();
             if (presets != null) File.WriteAllText(Path.Combine(App.AppData, "Presets.json"), presets);
             return App.Start();
         }

@@ -25,8 +25,7 @@ namespace DalteLio.Tests
             {
                 App.Run(() =>
                 {
-                    App.NewMachine();
-                    App.Install("\"enable_tutorial\":false");
+                    App.NewMachineWithoutTutorial();
                     DalteLio main = App.Start();
                     App.Click(main, "LANToolStripMenuItem_Click");
                     App.WaitFor(() => App.Get(main, "mdns_labels") != null, "the cameras found");

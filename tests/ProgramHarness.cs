@@ -148,6 +148,16 @@ namespace DalteLio.Tests
         }
 
         /// <summary>
+        /// A new machine with the config installed and the tutorial switched off, and some more
+        /// config keys changed (each change after a comma).
+        /// </summary>
+        public static void NewMachineWithoutTutorial(string config_changes = "")
+        {
+            NewMachine();
+            Install("\"enable_tutorial\":false" + config_changes);
+        }
+
+        /// <summary>
         /// Starts the program as its Main does after the single-instance check, with the statics
         /// of a new process, and waits for the main window. The tutorial is skipped when it shows.
         /// </summary>

@@ -16,8 +16,7 @@ namespace DalteLio.Tests
         {
             App.Run(() =>
             {
-                App.NewMachine();
-                App.Install("\"enable_tutorial\":false");
+                App.NewMachineWithoutTutorial();
                 DalteLio main = App.Start();
                 object monitor = App.Get(App.Context, "cpu_monitor_inst");
                 Assert.True(App.Get<bool>(monitor, "cpu_counter_init"));
@@ -43,8 +42,7 @@ namespace DalteLio.Tests
         {
             App.Run(() =>
             {
-                App.NewMachine();
-                App.Install("\"enable_tutorial\":false");
+                App.NewMachineWithoutTutorial();
                 DalteLio main = App.Start();
                 Assert.True(main.OnQoSDegrade());
                 Assert.True(main.OnQoSDegrade());

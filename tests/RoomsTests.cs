@@ -17,8 +17,7 @@ namespace DalteLio.Tests
         {
             App.Run(() =>
             {
-                App.NewMachine();
-                App.Install("\"enable_tutorial\":false,\"default_auto_detect\":false");
+                App.NewMachineWithoutTutorial(",\"default_auto_detect\":false");
                 DalteLio main = App.Start();
                 IVCCoreService core = App.Core(main);
                 App.Drag(App.EditWindow(main), App.InWindow(main, 1000, 100), App.InWindow(main, 1500, 700));

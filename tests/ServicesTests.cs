@@ -31,8 +31,7 @@ namespace DalteLio.Tests
             App.Run(() =>
             {
                 Services.Start(Newer);
-                App.NewMachine();
-                App.Install("\"enable_tutorial\":false");
+                App.NewMachineWithoutTutorial();
                 DalteLio main = App.Start();
                 App.WaitFor(() => App.Get<bool>(main, "m_got_online_notify_result"), "the version check");
                 App.Click(main, "CheckUpdateToolStripMenuItem_Click");
@@ -68,8 +67,7 @@ namespace DalteLio.Tests
             App.Run(() =>
             {
                 Services.Start(Newer);
-                App.NewMachine();
-                App.Install("\"enable_tutorial\":false");
+                App.NewMachineWithoutTutorial();
                 DalteLio main = App.Start();
                 // The start-up check answers the bell only while the window shows; it is asked again.
                 System.Threading.Tasks.Task.Run(() => App.Call(main, "Client_online", 1));
@@ -98,8 +96,7 @@ namespace DalteLio.Tests
             App.Run(() =>
             {
                 Services.Start("1.0.0");
-                App.NewMachine();
-                App.Install("\"enable_tutorial\":false");
+                App.NewMachineWithoutTutorial();
                 App.Close(App.Start());
                 App.Registry().SetValue("last_run_properly", 0);
                 string previous = new DirectoryInfo(App.Documents).GetFiles("*.log").OrderByDescending(f => f.LastWriteTime).First().Name;

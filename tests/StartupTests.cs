@@ -37,8 +37,7 @@ namespace DalteLio.Tests
         {
             App.Run(() =>
             {
-                App.NewMachine();
-                App.Install("\"connect_retry_time\":2,\"enable_tutorial\":false");
+                App.NewMachineWithoutTutorial(",\"connect_retry_time\":2");
                 App.SetCameras();
                 DalteLio main = App.Start(false);
                 App.WaitFor(() => App.Get<Control>(main, "buttonRetry").Visible, "the error");
@@ -56,8 +55,7 @@ namespace DalteLio.Tests
         {
             App.Run(() =>
             {
-                App.NewMachine();
-                App.Install("\"connect_retry_time\":2,\"enable_tutorial\":false");
+                App.NewMachineWithoutTutorial(",\"connect_retry_time\":2");
                 App.SetCameras(App.Camera.Replace("}", ",\"occupied\":true}"));
                 DalteLio main = App.Start(false);
                 App.WaitFor(() => App.Get<Control>(main, "buttonRetry").Visible, "the error");
@@ -76,8 +74,7 @@ namespace DalteLio.Tests
         {
             App.Run(() =>
             {
-                App.NewMachine();
-                App.Install("\"enable_tutorial\":false");
+                App.NewMachineWithoutTutorial();
                 DalteLio main = App.Start();
                 App.Click(main, "buttonGridMode_Click");
                 App.Close(main);
@@ -97,8 +94,7 @@ namespace DalteLio.Tests
         {
             App.Run(() =>
             {
-                App.NewMachine();
-                App.Install("\"enable_tutorial\":false");
+                App.NewMachineWithoutTutorial();
                 DalteLio main = App.Start();
                 Type single = App.Program.GetType("DalteLio.SingleInstance");
                 Assert.True((bool)single.GetMethod("Start").Invoke(null, null));

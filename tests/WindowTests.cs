@@ -10,18 +10,12 @@ namespace DalteLio.Tests
     /// </summary>
     public class WindowTests
     {
-        static void Start_without_tutorial(string config_changes = "")
-        {
-            App.NewMachine();
-            App.Install("\"enable_tutorial\":false" + config_changes);
-        }
-
         [Fact]
         public void A_chosen_language_changes_the_texts_and_is_kept_for_the_next_start()
         {
             App.Run(() =>
             {
-                Start_without_tutorial();
+                App.NewMachineWithoutTutorial();
                 DalteLio main = App.Start();
                 App.WhenShown("FormLanguage", dialog =>
                 {
@@ -45,7 +39,7 @@ namespace DalteLio.Tests
         {
             App.Run(() =>
             {
-                Start_without_tutorial();
+                App.NewMachineWithoutTutorial();
                 DalteLio main = App.Start();
                 App.Click(main, "aboutToolStripMenuItem1_Click");
                 Form about = App.Open("FormAbout");
@@ -60,7 +54,7 @@ namespace DalteLio.Tests
         {
             App.Run(() =>
             {
-                Start_without_tutorial();
+                App.NewMachineWithoutTutorial();
                 App.SetCameras(App.Camera.Replace("\"faces\"", "\"renderer_error\":true,\"faces\""));
                 bool shown = false;
                 App.WhenShown("FormRenderErrorNotify", notice =>
@@ -80,7 +74,7 @@ namespace DalteLio.Tests
         {
             App.Run(() =>
             {
-                Start_without_tutorial();
+                App.NewMachineWithoutTutorial();
                 DalteLio main = App.Start();
                 App.Click(main, "pictureBoxSimpleUI_Click");
                 Assert.True(App.Get<bool>(main, "m_is_simple_UI"));
@@ -118,7 +112,7 @@ namespace DalteLio.Tests
         {
             App.Run(() =>
             {
-                Start_without_tutorial(",\"Enable_system_tray\":true");
+                App.NewMachineWithoutTutorial(",\"Enable_system_tray\":true");
                 DalteLio main = App.Start();
                 main.Close();
                 App.Pump(200);
@@ -137,7 +131,7 @@ namespace DalteLio.Tests
         {
             App.Run(() =>
             {
-                Start_without_tutorial();
+                App.NewMachineWithoutTutorial();
                 App.Registry().SetValue("main_form_width", 1000);
                 App.Registry().SetValue("main_form_height", 700);
                 DalteLio main = App.Start();
