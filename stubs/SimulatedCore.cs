@@ -126,6 +126,8 @@ class SimulatedCore
     public Rectangle manual_init;
     public Rectangle present_init;
     public Rectangle multi_present_init;
+    // Whether OpenCL came up: a simulated device brings it up whenever the GPU path is asked for.
+    public bool opencl;
 
     SimCamera camera;
     bool camera_is_lan;
@@ -158,7 +160,7 @@ class SimulatedCore
         lock (cores)
         {
             IntPtr handle = new IntPtr(++next_core);
-            cores[handle] = new SimulatedCore(app_name, folder);
+            cores[handle] = new SimulatedCore(app_name, folder) { opencl = use_gpu };
             cores[handle].Call("new_IVCCoreService", app_name, folder, use_gpu);
             return handle;
         }

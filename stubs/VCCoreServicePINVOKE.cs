@@ -133,7 +133,7 @@ static class VCCoreServicePINVOKE
     public static void IVCCoreService_SetPipModePresenterSize(HandleRef self, int level) { C(self, level); }
     public static int IVCCoreService_GetFlickerDefaultValue(HandleRef self) { return C(self).Camera(c => c.flicker_default); }
     public static int IVCCoreService_GetGammaDefaultValue(HandleRef self) { return C(self).Camera(c => c.gamma_default); }
-    public static bool IVCCoreService_GetOpenCLEnabled(HandleRef self) { C(self); return false; }
+    public static bool IVCCoreService_GetOpenCLEnabled(HandleRef self) { return C(self).opencl; }
     public static void IVCCoreService_AddDefaultManualRect(HandleRef self, int x, int y, int width, int height) { C(self, x, y, width, height).AddRect(new System.Drawing.Rectangle(x, y, width, height), false); }
     public static void IVCCoreService_SaveROISanpshot(HandleRef self) { C(self).SaveSnapshot(); }
     public static int IVCCoreService_GetRectsCount(HandleRef self) { return C(self).rects.Count; }

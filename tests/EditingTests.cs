@@ -40,6 +40,12 @@ namespace DalteLio.Tests
                     Assert.EndsWith("SetDisplaymode(" + mode.Item3 + ")", LastLine("SetDisplaymode").Trim());
                     Assert.Equal(mode.Item4, App.Creator(main).GetEditngMode());
                 }
+
+                // The core runs OpenCL, so focus mode offers the projection switch.
+                App.Click(main, "buttonFocusMode_Click");
+                Assert.True(App.Get<Control>(main, "buttonProjection").Visible);
+                App.Click(main, "buttonProjection_Click");
+                Assert.True(App.Logged("EnableYellowRectProjection(True)"));
             });
         }
 
@@ -118,6 +124,7 @@ namespace DalteLio.Tests
                 App.NewMachineWithoutTutorial();
                 DalteLio main = App.Start();
                 App.WaitFor(() => App.Core(main).GetRectsCount() == 2, "the detected faces");
+                Assert.False(App.Get<Control>(main, "pictureBoxAutoTracking").Bounds.IntersectsWith(App.Get<Control>(main, "buttonIgnoreArea").Bounds));
 
                 App.Click(main, "pictureBoxAutoTracking_Click");
                 bool tracked = false, detected = false;
