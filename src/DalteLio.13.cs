@@ -390,6 +390,7 @@ namespace DalteLio
                 // Editing mode 3 is transform mode. Clicking empty space ends it.
                 if (m_WindowCreator.GetEditngMode() == 3) {
                     EndTransformRect();
+                    m_WindowCreator.SetEditingMode(0, m_is_360_fov);
                 }
                 globalContextMenu.Show(this, new Point(x, y2));
             }

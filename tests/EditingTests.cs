@@ -173,8 +173,15 @@ namespace DalteLio.Tests
                 int x2 = 0;
                 main.GetTransformingRect(ref x2, ref y, ref w, ref h);
                 Assert.Equal(x + 5, x2);
+                // A right-click on empty space ends the transform, and a new rect can be drawn.
+                App.Mouse(window, "MouseDown", MouseButtons.Right, App.InWindow(main, 3000, 400));
+                App.Get<ContextMenuStrip>(main, "globalContextMenu").Close();
+                Assert.Equal(0, App.Creator(main).GetEditngMode());
+                App.Drag(window, App.InWindow(main, 2000, 100), App.InWindow(main, 2500, 700));
+                Assert.Equal(2, core.GetRectsCount());
+                App.Mouse(window, "MouseDoubleClick", MouseButtons.Left, App.InWindow(main, 1200, 400), 2);
                 App.Key(main, Keys.Escape);
-                Assert.Equal(0, core.GetRectsCount());
+                Assert.Equal(1, core.GetRectsCount());
                 Assert.Equal(0, App.Creator(main).GetEditngMode());
 
                 App.Click(main, "buttonFocusMode_Click");
