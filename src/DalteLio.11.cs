@@ -515,6 +515,8 @@ namespace DalteLio
         private void ShowNotification()
         {
             buttonNotification.Visible = true;
+            // The edit button moves out from under the notification button it now stands beside.
+            ChangeFOVEditButtonPosition();
             // The animation always restarts from its first frame, even if it was already running.
             m_NotifyAnimation_idx = 0;
             m_NotifyAnimation_timer.Start();

@@ -66,13 +66,16 @@ namespace DalteLio.Tests
         {
             App.Run(() =>
             {
-                Services.Start(Newer);
-                App.NewMachineWithoutTutorial();
+                // The service answers once the large navigator has taken its place at start.
+                Services.Stop();
+                App.NewMachineWithoutTutorial(",\"default_large_navigator\":true");
                 DalteLio main = App.Start();
-                // The start-up check answers the bell only while the window shows; it is asked again.
+                Services.Start(Newer);
                 System.Threading.Tasks.Task.Run(() => App.Call(main, "Client_online", 1));
                 App.WaitFor(() => App.Get<Control>(main, "buttonNotification").Visible, "the bell");
                 Assert.True(App.Get<Timer>(main, "m_NotifyAnimation_timer").Enabled);
+                // Above the large navigator, the edit button stands beside the bell, not under it.
+                Assert.False(App.Get<Control>(main, "roundedButtonEditBasePosition").Bounds.IntersectsWith(App.Get<Control>(main, "buttonNotification").Bounds));
                 Assert.Equal("https://vendor.example/news/studio-1.1", App.Get<OSC_APIHandler>(main, "Osc_api_handler_inst").GetNotificationLink());
             });
         }
