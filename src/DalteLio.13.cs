@@ -184,9 +184,10 @@ namespace DalteLio
             IVCCoreService_inst.SetNewBasePositionOffset(m_current_base_position_offset);
 
             // Because m_video_ratio cancels, this reduces to the actual width divided by the panel
-            // width. It converts the video-pixel offset into panel pixels.
+            // width. It converts the video-pixel offset into panel pixels, negated without the
+            // mirror as OnEditBasePositionValueChanged reads it.
             float ratio = (float)((m_actual_width * m_video_ratio) * (1d / m_video_ratio)) / panelMainMiddle.Width;
-            m_WindowCreator.SetCurrectBasePositionOffset((int)(m_current_base_position_offset / ratio));
+            m_WindowCreator.SetCurrectBasePositionOffset((int)(m_current_base_position_offset / ratio) * (m_enable_mirror ? 1 : -1));
             
 
             m_is_360_fov = IVCCoreService_inst.GetIs360FOV();

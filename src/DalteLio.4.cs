@@ -845,6 +845,9 @@ namespace DalteLio
             }
 
             IVCCoreService_inst.EnableMirror(m_enable_mirror);
+            // The edit window's base-position offset changes sign with the mirror, as
+            // OnEditBasePositionValueChanged reads it, so that a drag goes on from the picture's place.
+            m_WindowCreator.SetCurrectBasePositionOffset((int)(m_current_base_position_offset * m_video_ratio) * (m_enable_mirror ? 1 : -1));
         }
 
         private void ShowFovButtons(bool show)

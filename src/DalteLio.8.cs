@@ -444,7 +444,7 @@ namespace DalteLio
                 m_enable_mirror = true;
             }
 
-            IVCCoreService_inst.EnableMirror(m_enable_mirror);
+            EnableMirror(m_enable_mirror);
         }
 
         public void EnableDisplayVideo(bool enable)

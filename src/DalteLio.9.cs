@@ -647,13 +647,16 @@ namespace DalteLio
 
             // m_video_ratio cancels out, so total_n equals m_actual_width and scaling maps camera
             // pixels to panel pixels; for width 3840 in a 960-wide panel the ratio is 4, and an
-            // offset of 400 is drawn at 100.
+            // offset of 400 is drawn at 100, negated without the mirror.
             float total_n = m_actual_width * m_video_ratio * (1.0f / m_video_ratio);
             float scaling_ratio = (float)total_n / panelMainMiddle.Width;
 
-            m_WindowCreator.SetCurrectBasePositionOffset((int)(m_previous_base_position_offset / scaling_ratio));
+            m_WindowCreator.SetCurrectBasePositionOffset((int)(m_previous_base_position_offset / scaling_ratio) * (m_enable_mirror ? 1 : -1));
             m_enter_edit_base_mode = false;
 
+            // The options panel comes back before the buttons hide: Mono moves only the visible
+            // anchored controls when the panel narrows the window's middle again.
+            panelOptions.Show();
             ShowOKandCancel(false);
             ShowFovButtons(false);
 
@@ -675,7 +678,6 @@ namespace DalteLio
             }
 
             m_WindowCreator.SetEditingMode(focus_mode, m_is_360_fov);
-            panelOptions.Show();
             HandleNormalResizing();
         }
 
@@ -695,11 +697,11 @@ namespace DalteLio
 
             EndTransformRect();
 
+            panelOptions.Show();
             ShowOKandCancel(false);
             // FOV buttons are shown only when the view is not 360.
             ShowFovButtons(!m_is_360_fov);
 
-            panelOptions.Show();
             HandleNormalResizing();
         }
 
@@ -772,6 +774,7 @@ namespace DalteLio
             
             labelEditingIgnoreArea.Hide();
 
+            panelOptions.Show();
             ShowOKandCancel(false);
             ShowFovButtons(!m_is_360_fov);
 
@@ -837,7 +840,6 @@ namespace DalteLio
                 m_WindowCreator.SetEditingMode(focus_mode, m_is_360_fov);
             }
 
-            panelOptions.Show();
             HandleNormalResizing();
         }
 

@@ -88,7 +88,7 @@ namespace DalteLio
         bool editing_ignore_rect;
         bool auto_detect_on;
         int rect_min_side_length;
-        int base_position_offset;
+        float base_position_offset;
         int crop_y_offset;
         Drag drag;
         Point drag_start;
@@ -170,9 +170,10 @@ namespace DalteLio
         public void UpdateRectMinSideLength(int length) { rect_min_side_length = length; }
 
         /// <summary>
-        /// The base position offset in window pixels, where a base-position drag starts from.
+        /// The base position offset in window pixels, where a base-position drag starts from. It
+        /// is kept in frame pixels, so that it stays with the picture when the window is resized.
         /// </summary>
-        public void SetCurrectBasePositionOffset(int offset) { base_position_offset = offset; }
+        public void SetCurrectBasePositionOffset(int offset) { base_position_offset = offset / size_ratio; }
 
         // The edit window's mouse, by editing mode: 0 draws rects through the core (in PIP mode a
         // drag on the fixed rect moves it), 1 drags the base position sideways, 2 moves the manual
@@ -205,7 +206,7 @@ namespace DalteLio
         {
             Rectangle r = FrameToWindow(TransformingRect());
             int width = Math.Max(1, window.ClientSize.Width);
-            r.X = ((r.X + base_position_offset) % width + width) % width;
+            r.X = ((r.X + (int)(base_position_offset * size_ratio)) % width + width) % width;
             return r;
         }
 
@@ -275,7 +276,7 @@ namespace DalteLio
                     DalteLio.static_inst.OnSubWindowMouseMove(e.X, e.Y);
                     break;
                 case Drag.BasePosition:
-                    DalteLio.static_inst.OnEditBasePositionValueChanged(base_position_offset + e.X - drag_start.X, ref rect_offset);
+                    DalteLio.static_inst.OnEditBasePositionValueChanged((int)(base_position_offset * size_ratio) + e.X - drag_start.X, ref rect_offset);
                     break;
                 case Drag.MoveIcon:
                     crop_y_offset = Math.Max(0, Math.Min(actual_video_size.Height - actual_video_size.Width / 6, drag_rect.Y + dy));
@@ -309,7 +310,7 @@ namespace DalteLio
             }
             else if (drag == Drag.BasePosition)
             {
-                base_position_offset += e.X - drag_start.X;
+                base_position_offset += (e.X - drag_start.X) / size_ratio;
             }
             drag = Drag.None;
         }

@@ -62,11 +62,12 @@ namespace DalteLio.Tests
                 Assert.EndsWith("SetCameraVerticalFOV(-256)", LastLine("SetCameraVerticalFOV").Trim());
                 App.Close(main);
 
-                App.SetCameras(App.Camera);
+                App.SetCameras(App.Camera.Replace("}", ",\"vertical_fov_adjustable\":true}"));
                 main = App.Start();
                 Control window = App.EditWindow(main);
                 App.Click(main, "roundedButtonEditBasePosition_Click");
                 Assert.Equal(1, App.Creator(main).GetEditngMode());
+                Point fov = App.Get<Control>(main, "roundedButtonFOV1").Location;
                 App.Drag(window, new Point(100, 50), new Point(160, 50));
                 Assert.NotEqual(0, App.Core(main).GetNewBasePositionOffset());
                 App.Click(main, "roundedButtonCancel_Click");
@@ -74,11 +75,29 @@ namespace DalteLio.Tests
                 Assert.Equal(0, App.Creator(main).GetEditngMode());
 
                 App.Click(main, "roundedButtonEditBasePosition_Click");
+                Assert.Equal(fov, App.Get<Control>(main, "roundedButtonFOV1").Location);
                 App.Drag(window, new Point(100, 50), new Point(160, 50));
                 int offset = App.Core(main).GetNewBasePositionOffset();
                 App.Click(main, "roundedButtonOK_Click");
                 Assert.NotEqual(0, offset);
                 Assert.Equal(offset, App.Core(main).GetNewBasePositionOffset());
+
+                // A drag goes on from the picture's place after Cancel, and after the mirror
+                // turns the picture: 10 px move the offset by 10 px of the frame, the way the
+                // picture is shown.
+                App.Click(main, "roundedButtonEditBasePosition_Click");
+                App.Drag(window, new Point(100, 50), new Point(160, 50));
+                App.Click(main, "roundedButtonCancel_Click");
+                foreach (int side in new[] { -1, 1 })
+                {
+                    App.Click(main, "roundedButtonEditBasePosition_Click");
+                    float ratio = 3840f / window.ClientSize.Width;
+                    App.Drag(window, new Point(100, 50), new Point(110, 50));
+                    Assert.InRange(side * (App.Core(main).GetNewBasePositionOffset() - offset), 9 * ratio - 2, 11 * ratio + 2);
+                    offset = App.Core(main).GetNewBasePositionOffset();
+                    App.Click(main, "roundedButtonOK_Click");
+                    App.Click(main, "buttonImageMirror_Click");
+                }
             });
         }
 
@@ -93,6 +112,7 @@ namespace DalteLio.Tests
                 Assert.False(App.Get<Control>(main, "pictureBoxShowProtectedArea").Visible);
 
                 App.Click(main, "buttonIgnoreArea_Click");
+                Point ok = App.Get<Control>(main, "roundedButtonOK").Location;
                 App.Drag(window, App.InWindow(main, 100, 100), App.InWindow(main, 700, 700));
                 App.Click(main, "roundedButtonOK_Click");
                 Assert.Equal(1, App.Core(main).GetIgnoreRectsCount());
@@ -103,6 +123,7 @@ namespace DalteLio.Tests
                 Assert.EndsWith("DrawIgnoreRect(False)", LastLine("DrawIgnoreRect").Trim());
 
                 App.Click(main, "buttonIgnoreArea_Click");
+                Assert.Equal(ok, App.Get<Control>(main, "roundedButtonOK").Location);
                 App.Drag(window, App.InWindow(main, 1000, 100), App.InWindow(main, 1600, 700));
                 App.Click(main, "roundedButtonCancel_Click");
                 Assert.Equal(1, App.Core(main).GetIgnoreRectsCount());
