@@ -81,7 +81,7 @@ namespace DalteLio
 
         /// <summary>
         /// Applies the preset at this index to the combo box and pushes its values straight to the
-        /// video core; the sliders themselves are not moved here.
+        /// video core; the selection change it makes moves the sliders.
         /// </summary>
         private void ChangePresetSelection(int focus_preset)
         {
@@ -93,6 +93,7 @@ namespace DalteLio
                 // when the list is empty, are ignored without any change.
                 if (preset_index >= 0 && preset_index <= m_preset_list.Count - 1)
                 {
+                    m_apply_custom_value = true;
                     customComboBoxPresets.SelectedIndex = preset_index;
 
                     float ev_value = m_preset_list[preset_index].ev_value;
@@ -315,8 +316,8 @@ namespace DalteLio
             }
 
             // m_apply_custom_value is false until the first selection change has run, so the first
-            // event only records the previous id and applies nothing; a selection of -1 also
-            // passes this test.
+            // event only records the previous id and applies nothing, unless ChangePresetSelection
+            // made it; a selection of -1 also passes this test.
             if (c_index <= m_preset_list.Count - 1 && m_apply_custom_value == true)
             {
                 float ev_value = m_preset_list[c_index].ev_value;

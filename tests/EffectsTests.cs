@@ -100,6 +100,12 @@ namespace DalteLio.Tests
                 App.Close(main);
                 Assert.Equal(55, (int)JArray.Parse(File.ReadAllText(Path.Combine(App.AppData, "Presets.json"))).Last["lighting_value"]);
                 Assert.Equal(2, App.Registry().GetValue("focus_preset_id"));
+
+                // The next start shows the Custom values it applies, and keeps them at exit.
+                main = App.Start();
+                Assert.Equal(55, Slider(main, "trackBarLighting").Value);
+                App.Close(main);
+                Assert.Equal(55, (int)JArray.Parse(File.ReadAllText(Path.Combine(App.AppData, "Presets.json"))).Last["lighting_value"]);
             });
         }
     }
