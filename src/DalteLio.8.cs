@@ -494,6 +494,9 @@ namespace DalteLio
                 return;
 
             BeginInvoke(delegate_enable_buttons, true);
+            // As after a disconnect, the default mode that the first frame sets is a change: a
+            // reconnect in speaker mode does not switch to single speaker.
+            m_currentDisplaymode = -1;
             SetComposeDisplay();
             BeginInvoke(delegate_set_preset_items);
             m_WindowCreator.Enable180MoveIcon(true);

@@ -465,6 +465,8 @@ namespace DalteLio
                 int default_flicker_value = IVCCoreService_inst.GetFlickerDefaultValue();
                 int default_gamma_value = IVCCoreService_inst.GetGammaDefaultValue();
 
+                // A reconnect fills the combo box again.
+                customComboBoxPresets.Items.Clear();
                 for (int i = 0; i < m_preset_list.Count; i++)
                 {
                     m_preset_list[i].flickr_level = default_flicker_value;

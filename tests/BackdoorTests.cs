@@ -12,9 +12,9 @@ namespace DalteLio.Tests
     /// </summary>
     public class BackdoorTests
     {
-        static DalteLio Start_with_test_options()
+        static DalteLio Start_with_test_options(string config_changes = "")
         {
-            App.NewMachineWithoutTutorial();
+            App.NewMachineWithoutTutorial(config_changes);
             App.Registry().SetValue("enable_backdoor", 1);
             DalteLio main = App.Start();
             Assert.True(App.Get<ToolStripMenuItem>(main, "testOptionsToolStripMenuItem").Available);
@@ -34,7 +34,7 @@ namespace DalteLio.Tests
         {
             App.Run(() =>
             {
-                DalteLio main = Start_with_test_options();
+                DalteLio main = Start_with_test_options(",\"default_display_mode\":6");
                 Form backdoor = App.Open("FormBackdoor");
                 Assert.Equal("33", App.Get<Label>(backdoor, "labelLatencyValue").Text);
                 Assert.Equal("30", App.Get<Label>(backdoor, "labelInFPSValue").Text);
@@ -106,6 +106,7 @@ namespace DalteLio.Tests
                 Assert.True(App.Logged("ConnectToCameraLAN(" + clip + ", 8989)"));
                 App.Pump(300);
                 App.WaitFor(() => !App.Get<Control>(main, "panelConnectionError").Visible, "the file's video");
+                App.WaitFor(() => App.Log().Count(l => l.EndsWith("[core] SetDisplaymode(SpeakerMode)")) == 2, "the file's default mode");
 
                 // External camera list: the USB cameras found at start; the new output size shows.
                 ComboBox cameras = App.Get<ComboBox>(backdoor, "comboBoxChooseCam");
@@ -113,6 +114,11 @@ namespace DalteLio.Tests
                 cameras.SelectedIndex = 0;
                 App.WaitFor(() => App.Log().Count(l => l.EndsWith("[core] ConnectToCameraUVC(0)")) == 2, "the camera");
                 App.WaitFor(() => App.Get<Label>(backdoor, "labelWidth").Text == "640" && App.Get<Label>(backdoor, "labelHeight").Text == "360", "the new output size");
+                // The new camera fills the preset list again and starts in the default speaker mode,
+                // not in single speaker mode.
+                App.WaitFor(() => App.Log().Count(l => l.Contains("[core] SetDisplaymode(S")) == 3, "the camera's default mode");
+                Assert.Equal(4, App.Get<ComboBox>(main, "customComboBoxPresets").Items.Count);
+                Assert.EndsWith("SetDisplaymode(SpeakerMode)", App.Log().Last(l => l.Contains("SetDisplaymode")).Trim());
 
                 App.Close(main);
                 JObject config = JObject.Parse(File.ReadAllText(Path.Combine(App.AppData, "Custom config.json")));
