@@ -31,8 +31,8 @@ namespace DalteLio
             // working directory.
             if (File.Exists(custom_config_path))
             {
-                data = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "\\"
-                    + typeof(Program).Assembly.GetName().Name + "\\";
+                data = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + Path.DirectorySeparatorChar
+                    + typeof(Program).Assembly.GetName().Name + Path.DirectorySeparatorChar;
 
             }
             else
@@ -40,8 +40,8 @@ namespace DalteLio
                 if (Directory.Exists(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) +
                     "\\" + typeof(Program).Assembly.GetName().Name + "\\"))
                 {
-                    data = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + "\\"
-                    + typeof(Program).Assembly.GetName().Name + "\\";
+                    data = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + Path.DirectorySeparatorChar
+                    + typeof(Program).Assembly.GetName().Name + Path.DirectorySeparatorChar;
                 }
             }
 
@@ -580,7 +580,11 @@ namespace DalteLio
                     break;
                 case (int)cupola360_ControlCore.DisplayMode.ITEM_SPEAKTOR:
                     {
-                        buttonSpeakerMode_Click(this, new EventArgs());
+                        // Speaker mode already on is kept: a click there switches single and multiple speakers.
+                        if (m_currentDisplaymode != 6)
+                        {
+                            buttonSpeakerMode_Click(this, new EventArgs());
+                        }
                     }
                     break;
                 case (int)cupola360_ControlCore.DisplayMode.ITEM_TOPDOWN:
@@ -981,16 +985,16 @@ namespace DalteLio
 
             if (File.Exists(custom_config_path))
             {
-                data = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "\\"
-                    + typeof(Program).Assembly.GetName().Name + "\\";
+                data = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + Path.DirectorySeparatorChar
+                    + typeof(Program).Assembly.GetName().Name + Path.DirectorySeparatorChar;
             }
             else
             {
                 if (Directory.Exists(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) +
                     "\\" + typeof(Program).Assembly.GetName().Name + "\\"))
                 {
-                    data = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + "\\"
-                    + typeof(Program).Assembly.GetName().Name + "\\";
+                    data = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + Path.DirectorySeparatorChar
+                    + typeof(Program).Assembly.GetName().Name + Path.DirectorySeparatorChar;
                 }
             }
 

@@ -412,7 +412,10 @@ class SimulatedCore
         height = r.Height;
     }
 
-    public int BaseOffset { get { return base_offset; } set { base_offset = value; Refresh(); } }
+    /// <summary>
+    /// The base position is a turn: it is reported within one frame width.
+    /// </summary>
+    public int BaseOffset { get { int w = Camera(c => c.frame_width); return (base_offset % w + w) % w; } set { base_offset = value; Refresh(); } }
     public int CropYOffset { set { crop_y_offset = value; Refresh(); } }
     public bool Mirror { set { mirror = value; Refresh(); } }
     public bool DrawRects { set { draw_rects = value; Refresh(); } }
@@ -435,6 +438,16 @@ class SimulatedCore
     }
 
     // Rects, in frame pixels
+
+    /// <summary>
+    /// A rect of the picture turned by the base position, as the program hands saved rects back,
+    /// in frame pixels.
+    /// </summary>
+    public Rectangle Unturned(Rectangle r)
+    {
+        int w = Camera(c => c.frame_width);
+        return new Rectangle(((r.X + base_offset) % w + w) % w, r.Y, r.Width, r.Height);
+    }
 
     void Changed()
     {
@@ -803,9 +816,7 @@ class SimulatedCore
             {
                 DrawScene(g, c, 1f, 1f, false);
             }
-            // The folder is a Windows path. The program checks for the file with System.IO, which
-            // MONO_IOMAP maps, and loads it with GDI+, which takes the path as it is: both get one.
-            frame.Save(data_folder + "snapshot.jpg", ImageFormat.Jpeg);
+            // The folder is a Windows path, which System.IO maps under MONO_IOMAP and GDI+ does not.
             using (FileStream file = File.Create(data_folder + "snapshot.jpg"))
             {
                 frame.Save(file, ImageFormat.Jpeg);

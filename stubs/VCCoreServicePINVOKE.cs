@@ -134,7 +134,7 @@ static class VCCoreServicePINVOKE
     public static int IVCCoreService_GetFlickerDefaultValue(HandleRef self) { return C(self).Camera(c => c.flicker_default); }
     public static int IVCCoreService_GetGammaDefaultValue(HandleRef self) { return C(self).Camera(c => c.gamma_default); }
     public static bool IVCCoreService_GetOpenCLEnabled(HandleRef self) { return C(self).opencl; }
-    public static void IVCCoreService_AddDefaultManualRect(HandleRef self, int x, int y, int width, int height) { C(self, x, y, width, height).AddRect(new System.Drawing.Rectangle(x, y, width, height), false); }
+    public static void IVCCoreService_AddDefaultManualRect(HandleRef self, int x, int y, int width, int height) { SimulatedCore c = C(self, x, y, width, height); c.AddRect(c.Unturned(new System.Drawing.Rectangle(x, y, width, height)), false); }
     public static void IVCCoreService_SaveROISanpshot(HandleRef self) { C(self).SaveSnapshot(); }
     public static int IVCCoreService_GetRectsCount(HandleRef self) { return C(self).rects.Count; }
     public static bool IVCCoreService_GetRectParam(HandleRef self, int id, ref int x, ref int y, ref int width, ref int height) { return C(self, id).RectParam(false, id, ref x, ref y, ref width, ref height); }
@@ -144,7 +144,7 @@ static class VCCoreServicePINVOKE
     public static void IVCCoreService_StartIgnoreAreaEditing(HandleRef self) { C(self).StartIgnoreEditing(); }
     public static void IVCCoreService_EndIgnoreAreaEditing(HandleRef self, bool merge) { C(self, merge).EndIgnoreEditing(merge); }
     public static void IVCCoreService_EnableEditWindowIgnoreIcon(HandleRef self, bool enable) { C(self, enable); }
-    public static void IVCCoreService_SetExistIgnoreRect(HandleRef self, int x, int y, int w, int h) { C(self, x, y, w, h).AddIgnoreRect(new System.Drawing.Rectangle(x, y, w, h)); }
+    public static void IVCCoreService_SetExistIgnoreRect(HandleRef self, int x, int y, int w, int h) { SimulatedCore c = C(self, x, y, w, h); c.AddIgnoreRect(c.Unturned(new System.Drawing.Rectangle(x, y, w, h))); }
     public static void IVCCoreService_DrawIgnoreRect(HandleRef self, bool enable) { C(self, enable).DrawIgnoreRects = enable; }
 
     // The native default implementations of the callback's events do nothing.
