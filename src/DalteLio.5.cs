@@ -100,6 +100,7 @@ namespace DalteLio
 
             // An empty IP marks the state as having no camera connected.
             m_lan_camera_ip = "";
+            m_connected_to_LAN = false;
             EnableControls(false);
 
             // To clear frame video

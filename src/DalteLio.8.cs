@@ -705,6 +705,7 @@ namespace DalteLio
             if (m_connected_to_LAN == true)
             {
                 Osc_api_handler_inst.OSC_StopLivePreview(m_lan_camera_ip);
+                m_connected_to_LAN = false;
             }
 
             IVCCoreService_inst.DisconnectToCameraUVC(false);

@@ -223,6 +223,7 @@ namespace DalteLio
             if (m_connected_to_LAN == true)
             {
                 Osc_api_handler_inst.OSC_StopLivePreview(m_lan_camera_ip);
+                m_connected_to_LAN = false;
             }
 
             // Both transports are dropped before connecting, so only one source is ever active

@@ -43,14 +43,24 @@ namespace DalteLio.Tests
                     App.Call(main, "SetFlicker50Hz");
                     App.WaitFor(() => File.ReadAllText(commands).Contains("exposureCompensation\": \"1\"") && File.ReadAllText(commands).Contains("_antiflicker\": \"50\""), "EV and flicker over OSC");
 
+                    // Once the LAN camera is left, by Disconnect or for the USB camera, EV and
+                    // flicker go to the core and nothing more goes over OSC.
                     App.Click(main, "DisconnectToolStripMenuItem_Click");
                     Assert.True(App.Get<Control>(main, "panelConnectionError").Visible);
+                    Assert.False(App.Get<bool>(main, "m_connected_to_LAN"));
                     App.Click(main, "UVCToolStripMenuItem_Click");
                     App.WaitFor(() => App.Log().Count(l => l.Contains("ConnectToCameraUVC(0)")) == 2, "the USB camera again");
 
                     settings["direct_mode_camera_address"] = "127.0.0.1";
                     App.Click(main, "LANToolStripMenuItem_Click");
-                    App.WaitFor(() => App.Log().Any(l => l.Contains("ConnectToCameraLAN(127.0.0.1, 8989)")), "the direct-mode camera");
+                    App.WaitFor(() => App.Log().Any(l => l.Contains("ConnectToCameraLAN(127.0.0.1, 8989)")) && App.Get<bool>(main, "m_connected_to_LAN"), "the direct-mode camera");
+                    App.Click(main, "UVCToolStripMenuItem_Click");
+                    App.WaitFor(() => App.Log().Count(l => l.Contains("ConnectToCameraUVC(0)")) == 3, "the USB camera after the LAN camera");
+                    int sent = File.ReadAllLines(commands).Length;
+                    App.Get<XComponent.SliderBar.MACTrackBar>(main, "trackBarEV").Value = -50;
+                    App.Call(main, "SetFlicker60Hz");
+                    App.WaitFor(() => App.Logged("SetEVValue(-0.5)") && App.Logged("SetPowerlineLevel(2)"), "EV and flicker on the core");
+                    Assert.Equal(sent, File.ReadAllLines(commands).Length);
 
                     camera.Kill();
                     settings["direct_mode_camera_address"] = "192.168.47.1";
