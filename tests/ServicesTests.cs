@@ -81,10 +81,15 @@ namespace DalteLio.Tests
         }
 
         [Fact]
-        public void Links_come_from_the_service_in_the_language_asked_and_the_version_check_fails_when_it_is_down()
+        public void Links_come_from_the_service_in_the_language_asked_and_the_version_check_keeps_the_firmware_answer_and_fails_when_it_is_down()
         {
             Services.Start(Newer);
             OSC_APIHandler links = new OSC_APIHandler();
+            // The start-up check without a firmware version does not undo the camera's answer.
+            links.Send_Online_notify("1.0.0", "2E7E", "0360", "").Wait();
+            Assert.True(links.GetHasNewFWVersion());
+            links.Send_Online_notify("", "2E7E", "0360", "").Wait();
+            Assert.True(links.GetHasNewFWVersion());
             Assert.NotEqual("", links.Get_client_links("zh-TW", "").Result);
             Assert.Equal("https://vendor.example/zh-tw/manual/", links.GetDocPageLink());
             Assert.NotEqual("", links.Get_client_links("zh-TW", "Acme").Result);

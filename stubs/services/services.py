@@ -65,14 +65,17 @@ class Handler(BaseHTTPRequestHandler):
         if url.path.startswith("/admin.updates/1.5/version/check"):
             fields, published = self.form(), json.load(open(INPUT))
             studio, firmware = published["studio"]["version"], published["firmware"]["version"]
-            self.reply({"data": {
+            data = {
                 "hasNewVersion": version(studio) > version(fields.get("version", "")),
                 "version": studio,
-                "hasNewFwVersion": bool(fields.get("fwVersion")) and version(firmware) > version(fields["fwVersion"]),
                 "fwVersion": firmware,
                 "canUse": True,
                 "versionObj": {"url": "", "uri": "files/studio_installer.exe"},
-                "fwVersionObj": {"url": "", "uri": "files/update_package.zip"}}})
+                "fwVersionObj": {"url": "", "uri": "files/update_package.zip"}}
+            # Asked about no firmware, the service says nothing of a newer one.
+            if fields.get("fwVersion"):
+                data["hasNewFwVersion"] = version(firmware) > version(fields["fwVersion"])
+            self.reply({"data": data})
         elif url.path.startswith("/update/1.5/version/check"):
             with open(os.path.join(FOLDER, "offline.jsonl"), "a") as log:
                 log.write(json.dumps(self.form()) + "\n")
