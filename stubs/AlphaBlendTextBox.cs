@@ -40,14 +40,16 @@ namespace ZBobb
 
         void Blend()
         {
-            // The nearest opaque colour behind the box is what shows through.
+            // What the parent paints behind the middle of the box shows through.
             Color under = own_back_color;
-            for (Control c = Parent; c != null; c = c.Parent)
+            if (Parent != null)
             {
-                if (c.BackColor.A == 255)
+                using (Bitmap behind = new Bitmap(1, 1))
+                using (Graphics g = Graphics.FromImage(behind))
                 {
-                    under = c.BackColor;
-                    break;
+                    g.TranslateTransform(-(Left + Width / 2), -(Top + Height / 2));
+                    InvokePaintBackground(Parent, new PaintEventArgs(g, Parent.ClientRectangle));
+                    under = behind.GetPixel(0, 0);
                 }
             }
             base.BackColor = Color.FromArgb((own_back_color.R * back_alpha + under.R * (255 - back_alpha)) / 255,

@@ -111,6 +111,9 @@ namespace DalteLio.Tests
 
                 App.Start();
                 App.WaitFor(() => App.Open("FormWer") != null, "the error report");
+                // The text typed in stands out from what shows through the box.
+                Control reason = App.Get<Control>(App.Open("FormWer"), "alphaBlendTextBoxReason");
+                Assert.True(reason.ForeColor.GetBrightness() - reason.BackColor.GetBrightness() > 0.5f);
                 App.Call(App.Open("FormWer"), "roundedButtonOK_Click", null, System.EventArgs.Empty);
                 string reports = Path.Combine(Services.Folder, "reports");
                 App.WaitFor(() => Directory.Exists(reports) && Directory.GetFiles(reports, "*.zip").Any(), "the upload", 30);
