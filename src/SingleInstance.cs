@@ -11,8 +11,9 @@ namespace DalteLio
     delegate IntPtr WndProc(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
 
     /// <summary>
-    /// Keeps one running copy of the program. The first copy holds a lock on a file in the temp
-    /// folder; a later copy finds it held and asks the first copy's window to come forward.
+    /// Keeps one running copy of the program for each user. The first copy holds a lock on a file
+    /// in the user's local application data folder; a later copy finds it held and asks the
+    /// first copy's window to come forward.
     /// </summary>
     static class SingleInstance
     {
@@ -23,7 +24,9 @@ namespace DalteLio
         {
             try
             {
-                lock_file = new FileStream(Path.Combine(Path.GetTempPath(), Application.ProductName + ".lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+                string folder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+                Directory.CreateDirectory(folder);
+                lock_file = new FileStream(Path.Combine(folder, Application.ProductName + ".lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
                 // The byte lock is what another process sees where FileShare is kept per process.
                 lock_file.Lock(0, 1);
                 return true;

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -90,8 +91,25 @@ namespace DalteLio.Tests
         }
 
         [Fact]
-        public void A_second_launch_brings_the_first_window_forward()
+        public void A_second_launch_brings_the_first_window_forward_and_each_user_runs_a_copy()
         {
+            // Two users, each with a home of their own, run a copy each.
+            Process[] users = new Process[2];
+            try
+            {
+                for (int i = 0; i < users.Length; i++)
+                {
+                    ProcessStartInfo user = new ProcessStartInfo("mono", "DalteLio.exe") { UseShellExecute = false };
+                    user.EnvironmentVariables["HOME"] = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "daltelio-user-" + Guid.NewGuid().ToString("N"))).FullName;
+                    users[i] = Process.Start(user);
+                    Assert.False(users[i].WaitForExit(5000));
+                }
+            }
+            finally
+            {
+                foreach (Process user in users.Where(p => p != null && !p.HasExited)) user.Kill();
+            }
+
             App.Run(() =>
             {
                 App.NewMachineWithoutTutorial();
