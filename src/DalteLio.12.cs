@@ -580,7 +580,8 @@ namespace DalteLio
                     break;
                 case (int)cupola360_ControlCore.DisplayMode.ITEM_SPEAKTOR:
                     {
-                        // Speaker mode already on is kept: a click there switches single and multiple speakers.
+                        // Speaker mode already on is kept: a click there switches between single
+                        // and multiple speakers.
                         if (m_currentDisplaymode != 6)
                         {
                             buttonSpeakerMode_Click(this, new EventArgs());
