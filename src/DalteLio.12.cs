@@ -85,6 +85,11 @@ namespace DalteLio
                     Graphics g = Graphics.FromImage(bitmap);
                     g.DrawImage(bitmap_left, current_base_position_offset, 0, bitmap_left.Width, bitmap_left.Height);
                     g.DrawImage(bitmap_right, 0, 0, bitmap_right.Width, bitmap_right.Height);
+                    g.Dispose();
+                    bitmap_left.Dispose();
+                    bitmap_right.Dispose();
+                    tempBitmap.Dispose();
+                    org_image.Dispose();
 
                     // From here on org_image holds the shifted snapshot, and it is both drawn on
                     // and saved.
@@ -304,6 +309,9 @@ namespace DalteLio
                     org_image.Save(path);
 
                 }
+                formSaveROIs.Dispose();
+                image.Dispose();
+                org_image.Dispose();
 
             }
             else
@@ -366,6 +374,7 @@ namespace DalteLio
                     graphics1.DrawLine(blackPen, x, (y + height), (x + width), (y + height));
                 }
             }
+            blackPen.Dispose();
         }
 
         /// <summary>
@@ -608,7 +617,13 @@ namespace DalteLio
                     break;
             }
 
+            // A record saved at base position 0 gives the full width, one whole turn, so 0 is
+            // kept as it is at start.
             m_current_base_position_offset = m_actual_width - (int)(base_pos * m_actual_width);
+            if (m_current_base_position_offset == m_actual_width)
+            {
+                m_current_base_position_offset = 0;
+            }
             IVCCoreService_inst.SetNewBasePositionOffset(m_current_base_position_offset);
 
             // m_video_ratio cancels out, so this is m_actual_width / panelMainMiddle.Width. For

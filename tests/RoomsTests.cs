@@ -39,6 +39,9 @@ namespace DalteLio.Tests
                 App.Drag(window, App.InWindow(main, 1000, 100), App.InWindow(main, 1500, 700));
                 core.SetExistIgnoreRect(2500, 100, 500, 500);
                 Rectangle rect = Param(core, false), area = Param(core, true);
+                // Room 1 keeps the base position at 0.
+                App.WhenShown("FormSaveROIs", dialog => App.Get<Button>(dialog, "roundedButtonSave").PerformClick());
+                App.Click(main, "SaveROItoolStripMenuItem_Click");
                 // The panorama is dragged to the right, so the base position turns backwards.
                 App.Click(main, "roundedButtonEditBasePosition_Click");
                 App.Drag(window, new Point(100, 50), new Point(160, 50));
@@ -89,6 +92,15 @@ namespace DalteLio.Tests
                 Assert.Equal(1, core.GetRectsCount());
                 AssertNear(rect, Param(core, false));
                 AssertNear(area, Param(core, true));
+
+                // Room 1 comes back at base position 0, not one whole turn.
+                App.WhenShown("FormLoadROIs", dialog =>
+                {
+                    App.Get<ComboBox>(dialog, "customComboBoxROIs").SelectedIndex = 1;
+                    App.Get<Button>(dialog, "roundedButtonLoad").PerformClick();
+                });
+                App.Click(main, "loadConfigurationToolStripMenuItem_Click");
+                Assert.EndsWith("SetNewBasePositionOffset(0)", App.Log().Last(l => l.Contains("SetNewBasePositionOffset")).Trim());
             });
         }
     }
