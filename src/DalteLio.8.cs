@@ -521,11 +521,16 @@ namespace DalteLio
             if (m_enable_connect_checking == true)
             {
                 DebugPrint("m_enable_connect_checking");
-                // first test online return result
-                while (m_got_online_notify_result == false)
+                // first test online return result; a closing form stops the wait
+                while (m_got_online_notify_result == false && m_to_stop_uvc_entry_thread == false)
                 {
                     DebugPrint("wait online notify return");
                     Thread.Sleep(500);
+                }
+                if (m_to_stop_uvc_entry_thread)
+                {
+                    DebugPrint("Break UVCEntry_proc.");
+                    return;
                 }
                 bool camera_usable = false;
                 bool got_online_result = Osc_api_handler_inst.VersionCheckResult(ref camera_usable);
