@@ -107,13 +107,13 @@ namespace DalteLio
             }
 
             detect_conf_threshold = json_handler_inst.GetDetectConfThreshold();
-            if (detect_overlap_ratio < 0.1f)
+            if (detect_conf_threshold < 0.1f)
             {
-                detect_overlap_ratio = 0.1f;
+                detect_conf_threshold = 0.1f;
             }
-            if (detect_overlap_ratio > 1.0f)
+            if (detect_conf_threshold > 1.0f)
             {
-                detect_overlap_ratio = 1.0f;
+                detect_conf_threshold = 1.0f;
             }
 
             // Read from settings and clamped to 0.0-1.0.
@@ -403,7 +403,7 @@ namespace DalteLio
                 Microsoft.Win32.RegistryKey notify_time_key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(string.Format("Software\\PRILALOR\\{0}", typeof(Program).Assembly.GetName().Name));
                 // The notification time is saved only after a valid http or https link has been
                 // opened, and this is what the online check compares against later.
-                notify_time_key.SetValue("latest_notification_date_time", Osc_api_handler_inst.GetNotificationTime().ToString());
+                notify_time_key.SetValue("latest_notification_date_time", Osc_api_handler_inst.GetNotificationTime().ToString(new System.Globalization.CultureInfo("en-US")));
             }
             //disable the alert notify
             m_NotifyAnimation_idx = 0;
