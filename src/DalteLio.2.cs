@@ -951,10 +951,9 @@ namespace DalteLio
                 }
             }
 
-            // Each branch checks the current visibility, so a button that is already hidden falls
-            // through to the last branch. For example, at group 1 with scroll-up already hidden,
-            // the else branch shows both arrows again.
-            if (m_current_simple_display_mode_group <= 1 && buttonScrollUp.Visible)
+            // At the first group only scroll-down shows, at the last only scroll-up, and between
+            // them both.
+            if (m_current_simple_display_mode_group <= 1)
             {
                 buttonScrollUp.Hide();
 
@@ -963,7 +962,7 @@ namespace DalteLio
                     buttonScrollDown.Show();
                 }
             }
-            else if (m_current_simple_display_mode_group >= m_enabled_display_mode_max_group && buttonScrollDown.Visible)
+            else if (m_current_simple_display_mode_group >= m_enabled_display_mode_max_group)
             {
                 buttonScrollDown.Hide();
 
@@ -988,7 +987,7 @@ namespace DalteLio
         /// <summary>
         /// Picks the largest whole-point size from maxFontSize down to minFontSize at which the
         /// measured string is strictly narrower than containerWidth. Each try creates a new Font,
-        /// and the ones rejected are not disposed here. If minFontSize is greater than maxFontSize
+        /// and the ones rejected are disposed here. If minFontSize is greater than maxFontSize
         /// the loop never runs, so testFont stays null and smallestOnFail returns null.
         /// </summary>
         public Font GetAdjustedFont(Graphics g, string graphicString, Font originalFont, int containerWidth, int maxFontSize, int minFontSize, bool smallestOnFail)
@@ -996,6 +995,8 @@ namespace DalteLio
             Font testFont = null;
             for (int adjustedSize = maxFontSize; adjustedSize >= minFontSize; adjustedSize--)
             {
+                // A size that did not fit is released before the next one is tried.
+                testFont?.Dispose();
                 testFont = new Font(originalFont.Name, adjustedSize, originalFont.Style);
                 SizeF adjustedSizeNew = g.MeasureString(graphicString, testFont);
                 // The measured width is rounded to the nearest integer before comparing, so a
@@ -1014,7 +1015,11 @@ namespace DalteLio
             {
                 return testFont;
             }
-            else return originalFont;
+            else
+            {
+                testFont?.Dispose();
+                return originalFont;
+            }
         }
         #endregion Main UI MOde
     }

@@ -201,6 +201,11 @@ namespace DalteLio
                 m_should_be_simple_UI = false;
                 return;
             }
+            // Outside simple UI there is nothing to leave: the normal layout and window state stay.
+            if (!m_is_simple_UI)
+            {
+                return;
+            }
 
             // The resize handler is detached for the same reason as in EnterSimpleUI.
             // HandleNormalResizing is called explicitly once the panels are visible again.
@@ -303,6 +308,7 @@ namespace DalteLio
             SizeChanged += FormVC_SizeChanged;
 
             TopMost = false;
+            pictureBoxSimpleUI.Image = m_resource_loader.icon_shrink_normal;
 
             // The form may have grown from its compact position near the screen edge, so it is
             // moved back inside the current screen.
