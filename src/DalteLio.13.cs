@@ -71,6 +71,8 @@ namespace DalteLio
             int value3 = 0;
             int value4 = 0;
 
+            // The eight values are the manual focus rect's corners clockwise from the top-left,
+            // so present_rect_b here is its bottom-left y, the bottom of the rect.
             json_handler_inst.GetManualFocusRect(0, ref manual_focus_l, ref manual_focus_t, ref manual_focus_r, ref manual_focus_b, ref present_rect_l, ref present_rect_t, ref present_rect_r, ref present_rect_b);
 
             //these 4 values are passed to IVCCoreService_inst for init places of new rect.

@@ -139,6 +139,7 @@ namespace DalteLio
                     System.Drawing.Imaging.ImageAttributes attributes = new System.Drawing.Imaging.ImageAttributes();
                     attributes.SetColorMatrix(matrix, System.Drawing.Imaging.ColorMatrixFlag.Default, System.Drawing.Imaging.ColorAdjustType.Bitmap);
                     gfx.DrawImage(image, new Rectangle(0, 0, bmp.Width, bmp.Height), 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, attributes);
+                    attributes.Dispose();
                 }
                 return bmp;
             }
@@ -197,15 +198,22 @@ namespace DalteLio
 
         private void AutoDetectLightAnimation(object sender, EventArgs e)
         {
+            // The faded copy of the previous tick is released once it is replaced.
+            Image faded = pictureBoxLight.BackgroundImage;
             if (m_auto_detect_light_times == 0)
             {
                 pictureBoxLight.BackgroundImage = m_resource_loader.icon_light_off;
+                faded?.Dispose();
                 m_auto_detect_light_timer.Stop();
                 return;
             }
             // Opacity fades from 0.9 down to 0.1 over nine ticks, and the icon switches off on the
             // tenth tick. A new bitmap is created on every tick.
             pictureBoxLight.BackgroundImage = SetImageOpacity(m_resource_loader.icon_light_on, m_auto_detect_light_times * 0.1f);
+            if (faded != m_resource_loader.icon_light_on)
+            {
+                faded?.Dispose();
+            }
             m_auto_detect_light_times--;
         }
 
