@@ -421,6 +421,10 @@ namespace DalteLio
             DalteLio.static_inst.ChangePanelNavigatorContainerHeight(30);
             DalteLio.static_inst.MergeNavigatorToMainForm(true);
             buttonSplit.Location = new Point(buttonHideDisplay.Location.X - 28, buttonHideDisplay.Location.Y);
+            // The docked sizes come back as when merging, so expanding later shows the docked
+            // display.
+            this.Size = new System.Drawing.Size(default_form_width, default_form_height);
+            panelDisplayWindow.Size = new System.Drawing.Size(default_form_width, 161);
             this.Width = parent_form_navigator_panel_width;
             if (m_DisplayHwnd != IntPtr.Zero)
             {
@@ -441,11 +445,15 @@ namespace DalteLio
         }
 
         /// <summary>
-        /// Clicking anywhere on the header toggles the display, the same as the hide button.
+        /// Clicking anywhere on the header toggles the display, the same as the hide button, which
+        /// only the docked navigator has: the large one always shows video.
         /// </summary>
         private void panelNavigator_Click(object sender, EventArgs e)
         {
-            buttonHideDisplay_Click(sender, e);
+            if (small_preview)
+            {
+                buttonHideDisplay_Click(sender, e);
+            }
         }
     }
 }

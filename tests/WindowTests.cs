@@ -90,6 +90,17 @@ namespace DalteLio.Tests
                 Control video = App.Get<Control>(App.Get<NativeWindow>(navigator, "m_DisplayWindowCreator"), "window");
                 Assert.True(video.Visible);
                 Assert.Equal(navigator.Width, video.Width);
+                // A click on its header leaves the large navigator as it is.
+                int height = container.Height;
+                App.Call(navigator, "panelNavigator_Click", null, System.EventArgs.Empty);
+                Assert.Equal(height, container.Height);
+                // Closed while large, it docks, and expanding shows the docked display.
+                navigator.Close();
+                App.Call(navigator, "buttonHideDisplay_Click", null, System.EventArgs.Empty);
+                Assert.Equal(191, container.Height);
+                Assert.Equal(161, App.Get<Control>(navigator, "panelDisplayWindow").Height);
+                Assert.Equal(190, navigator.Height);
+                navigator.buttonSplit_Click(null, System.EventArgs.Empty);
                 navigator.buttonSplit_Click(null, System.EventArgs.Empty);
                 Assert.False(navigator.IsLargeNavigator());
                 Assert.Same(container, navigator.Parent);
