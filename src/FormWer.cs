@@ -20,6 +20,8 @@ namespace DalteLio
 
 
         private Color m_button_color = Color.FromArgb(126, 211, 33);
+        // The description typed in, read on the UI thread for the upload thread.
+        private string m_reason = "";
 
         /// <summary>
         /// close and close_focus are swapped on the caption close box when hovered. icon is shown
@@ -81,8 +83,8 @@ namespace DalteLio
         //******************EVENT HANDLER******************
         private void roundedButtonOK_Click(object sender, EventArgs e)
         {
-            // Hide rather than Close, so the form and its text box stay alive while the worker
-            // thread reads the description and uploads.
+            // Hide rather than Close, so the form stays alive while the worker thread uploads.
+            m_reason = alphaBlendTextBoxReason.Text;
             this.Hide();
             var fwThread = new Thread(new ThreadStart(ZIPfile_proc));
             fwThread.Start();
@@ -163,10 +165,11 @@ namespace DalteLio
             if (logged)
             {
                 var log_dir = new DirectoryInfo(path);
-                // Files are sorted newest first, so index 1 is the second-newest file in this
-                // folder. Subfolders such as minidump are not returned by GetFiles.
-                log_info = log_dir.GetFiles().OrderByDescending(f => f.LastWriteTime).ElementAt(1);
-                log_filepath = path + @"\" + log_info.Name;
+                // Logs are sorted newest first, so index 1 is the previous run's log (the newest
+                // is this run's). Without one, no log is added.
+                log_info = log_dir.GetFiles("*.log").OrderByDescending(f => f.LastWriteTime).ElementAtOrDefault(1);
+                logged = log_info != null;
+                log_filepath = path + @"\" + log_info?.Name;
             }
 
             if (dumped)
@@ -216,11 +219,11 @@ namespace DalteLio
 
                 byte[] fileBytes = File.ReadAllBytes(path + @"\" + "Error_report.zip");
                 Dictionary<string, string> dictionary = new Dictionary<string, string>();
-                dictionary.Add("content", alphaBlendTextBoxReason.Text);
+                dictionary.Add("content", m_reason);
                 string file_name = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " error.zip";
                 // Result blocks only this worker thread. UploadErrorReport catches its own errors,
                 // so the result is either the server's reply or "failed.".
-                var result = UploadErrorReport(Properties.Settings.Default.report_upload_url, alphaBlendTextBoxReason.Text, file_name, fileBytes).Result;
+                var result = UploadErrorReport(Properties.Settings.Default.report_upload_url, m_reason, file_name, fileBytes).Result;
                 DalteLio.static_inst.DebugPrint("send wer finished, reuslt: " + result);
             }
 

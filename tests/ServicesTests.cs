@@ -105,7 +105,16 @@ namespace DalteLio.Tests
             {
                 Services.Start("1.0.0");
                 App.NewMachineWithoutTutorial();
-                App.Close(App.Start());
+                string reports = Path.Combine(Services.Folder, "reports");
+                // With no earlier log, the report goes without one.
+                App.Registry().SetValue("last_run_properly", 0);
+                DalteLio first = App.Start();
+                foreach (FileInfo log in new DirectoryInfo(App.Documents).GetFiles("*.log").OrderByDescending(f => f.LastWriteTime).Skip(1)) log.Delete();
+                App.WaitFor(() => App.Open("FormWer") != null, "the error report");
+                App.Call(App.Open("FormWer"), "roundedButtonOK_Click", null, System.EventArgs.Empty);
+                App.WaitFor(() => Directory.Exists(reports) && Directory.GetFiles(reports, "*.zip").Any(), "the upload", 30);
+                foreach (string zip in Directory.GetFiles(reports, "*.zip")) File.Delete(zip);
+                App.Close(first);
                 App.Registry().SetValue("last_run_properly", 0);
                 string previous = new DirectoryInfo(App.Documents).GetFiles("*.log").OrderByDescending(f => f.LastWriteTime).First().Name;
 
@@ -115,7 +124,6 @@ namespace DalteLio.Tests
                 Control reason = App.Get<Control>(App.Open("FormWer"), "alphaBlendTextBoxReason");
                 Assert.True(reason.ForeColor.GetBrightness() - reason.BackColor.GetBrightness() > 0.5f);
                 App.Call(App.Open("FormWer"), "roundedButtonOK_Click", null, System.EventArgs.Empty);
-                string reports = Path.Combine(Services.Folder, "reports");
                 App.WaitFor(() => Directory.Exists(reports) && Directory.GetFiles(reports, "*.zip").Any(), "the upload", 30);
                 using (ZipArchive zip = ZipFile.OpenRead(Directory.GetFiles(reports, "*.zip").Single()))
                 {
