@@ -160,15 +160,13 @@ namespace DalteLio
                                 String content = places.notification.content;
                                 if (content != null)
                                 {
-                                    // This flag and the URL are set before the date is parsed. If
-                                    // the date fails to parse, the catch below returns an empty
-                                    // string, but these two stay set and so do the links above.
+                                    // The en-US culture fixes the month/day order, so "03/04/2021"
+                                    // is 4 March on every user's locale. The date is parsed first:
+                                    // if it fails, the catch below returns an empty string and the
+                                    // flag and URL stay as they were (the links above stay set).
+                                    notification_date_time = DateTime.Parse((string)places.notification.date, new System.Globalization.CultureInfo("en-US"));
                                     m_got_notification = true;
                                     notification_url = places.notification.content;
-
-                                    // The en-US culture fixes the month/day order, so "03/04/2021"
-                                    // is 4 March on every user's locale.
-                                    notification_date_time = DateTime.Parse((string)places.notification.date, new System.Globalization.CultureInfo("en-US"));
                                 }
 
                             }

@@ -412,9 +412,9 @@ namespace DalteLio
                 writer.WritePropertyName("options");
                 writer.WriteStartObject();
                 writer.WritePropertyName("exposureCompensation");
-                // The value is written as a string rather than a number, and its text follows the
-                // current culture's decimal separator.
-                writer.WriteValue(value.ToString());
+                // The value is written as a string rather than a number, with a decimal point
+                // whatever the user's culture.
+                writer.WriteValue(value.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 writer.WriteEndObject();
                 writer.WriteEndObject();
                 writer.WriteEndObject();

@@ -38,10 +38,14 @@ namespace DalteLio.Tests
                     Assert.Contains(File.ReadAllLines(commands), l => l.Contains("_fileFormatPreview\"") && l.Contains("\"960\""));
                     Assert.Contains(File.ReadAllLines(commands), l => l.Contains("camera.getLivePreview"));
 
-                    App.Get<XComponent.SliderBar.MACTrackBar>(main, "trackBarEV").Value = 100;
+                    // The camera reads a decimal point whatever the user's culture.
+                    System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                    System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                    App.Get<XComponent.SliderBar.MACTrackBar>(main, "trackBarEV").Value = 133;
                     App.Call(main, "trackBarEV_ValueMouseUp", null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
                     App.Call(main, "SetFlicker50Hz");
-                    App.WaitFor(() => File.ReadAllText(commands).Contains("exposureCompensation\": \"1\"") && File.ReadAllText(commands).Contains("_antiflicker\": \"50\""), "EV and flicker over OSC");
+                    App.WaitFor(() => File.ReadAllText(commands).Contains("exposureCompensation\": \"1.33\"") && File.ReadAllText(commands).Contains("_antiflicker\": \"50\""), "EV and flicker over OSC");
+                    System.Threading.Thread.CurrentThread.CurrentCulture = culture;
 
                     // Once the LAN camera is left, by Disconnect or for the USB camera, EV and
                     // flicker go to the core and nothing more goes over OSC.
