@@ -11,10 +11,12 @@ namespace DalteLio
         public bool TryPingDirectModeCamera()
         {
             IPAddress direct_mode_gateway = IPAddress.Parse(Properties.Settings.Default.direct_mode_camera_address);
-            Ping pingSender = new Ping();
             const int timeout = 1000;
-            PingReply reply = pingSender.Send(direct_mode_gateway, timeout);
-            pingSender.Dispose();
+            PingReply reply;
+            using (Ping pingSender = new Ping())
+            {
+                reply = pingSender.Send(direct_mode_gateway, timeout);
+            }
             if (reply.Status != IPStatus.Success)
             {
                 return false;

@@ -229,6 +229,8 @@ namespace DalteLio
                     // that gets drawn on.
                     using (Bitmap b = new Bitmap(path))
                     {
+                        // The picture of the set shown before is released.
+                        _roi_snapshot?.Dispose();
                         _roi_snapshot = new Bitmap(b);
                     }
 

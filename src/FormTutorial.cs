@@ -454,6 +454,11 @@ namespace DalteLio
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                // The slides loaded from files are released with the form.
+                foreach (Image pic in tutorial_pics) pic?.Dispose();
+            }
 
             base.Dispose(disposing);
         }

@@ -166,6 +166,10 @@ namespace DalteLio
                         client.DownloadFileAsync(new Uri(fw_download_url), download_path + "\\update_package.zip");
                         mr.WaitOne();
                     }
+                    else
+                    {
+                        this.BeginInvoke(delegate_CloseUpdate);
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -322,7 +326,12 @@ namespace DalteLio
                     string extract_path = use_document_path ? 
                         string.Format("{0}\\{1}\\update_package", Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), typeof(Program).Assembly.GetName().Name)
                         : string.Format("{0}\\{1}\\update_package", Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), typeof(Program).Assembly.GetName().Name);
-                    //create a folder to extract zip
+                    //create a folder to extract zip; one left by an earlier update goes first, as
+                    //at start
+                    if (Directory.Exists(extract_path))
+                    {
+                        Directory.Delete(extract_path, true);
+                    }
                     if (!Directory.Exists(extract_path))
                     {
                         Directory.CreateDirectory(extract_path);
