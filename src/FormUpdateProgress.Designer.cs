@@ -10,6 +10,11 @@ namespace DalteLio
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                client?.Dispose();
+                mr?.Dispose();
+            }
             base.Dispose(disposing);
         }
 

@@ -78,6 +78,9 @@ namespace DalteLio
             delegate_CloseUpdate = new delegate_(this.CloseUpdateForm);
             if (!string.IsNullOrEmpty(studio_download_url))
             {      
+                // A retry's earlier client and wait handle are released before new ones are made.
+                client?.Dispose();
+                mr?.Dispose();
                 client = new WebClient();
                 mr = new ManualResetEvent(false);
                 delegate_UpdateProgressbar = new delegate_with_int_val(UpdateProgressbar);
@@ -142,6 +145,9 @@ namespace DalteLio
             delegate_CloseUpdate = new delegate_(this.CloseUpdateForm);
             if (!string.IsNullOrEmpty(fw_download_url))
             {
+                // A retry's earlier client and wait handle are released before new ones are made.
+                client?.Dispose();
+                mr?.Dispose();
                 client = new WebClient();
                 mr = new ManualResetEvent(false);
                 delegate_UpdateProgressbar = new delegate_with_int_val(UpdateProgressbar);
