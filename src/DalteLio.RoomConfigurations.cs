@@ -386,7 +386,7 @@ namespace DalteLio
         {
             List<JSONHandler.Rect_points> rotation_vector_list = new List<JSONHandler.Rect_points>();
             int display_mode = 0;
-            int prev_display_mode = 0;
+            int preset_id = 0;
             bool project_yellow_rect = false;
             bool enable_auto_detect_tracking = false;
             JSONHandler.PresetItems current_preset = new JSONHandler.PresetItems();
@@ -395,17 +395,17 @@ namespace DalteLio
             {
                 case 1:
                     {
-                        json_handler_inst.GetRecordRect1List(ref roi_list, ref ignore_roi_list, ref base_pos, ref fov, ref mirror, ref y_offset, ref display_mode, ref fix_rect_list, ref project_yellow_rect, ref prev_display_mode, ref enable_auto_detect_tracking, ref current_preset);
+                        json_handler_inst.GetRecordRect1List(ref roi_list, ref ignore_roi_list, ref base_pos, ref fov, ref mirror, ref y_offset, ref display_mode, ref fix_rect_list, ref project_yellow_rect, ref preset_id, ref enable_auto_detect_tracking, ref current_preset);
                     }
                     break;
                 case 2:
                     {
-                        json_handler_inst.GetRecordRect2List(ref roi_list, ref ignore_roi_list, ref base_pos, ref fov, ref mirror, ref y_offset, ref display_mode, ref fix_rect_list, ref project_yellow_rect, ref prev_display_mode, ref enable_auto_detect_tracking, ref current_preset);
+                        json_handler_inst.GetRecordRect2List(ref roi_list, ref ignore_roi_list, ref base_pos, ref fov, ref mirror, ref y_offset, ref display_mode, ref fix_rect_list, ref project_yellow_rect, ref preset_id, ref enable_auto_detect_tracking, ref current_preset);
                     }
                     break;
                 case 3:
                     {
-                        json_handler_inst.GetRecordRect3List(ref roi_list, ref ignore_roi_list, ref base_pos, ref fov, ref mirror, ref y_offset, ref display_mode, ref fix_rect_list, ref project_yellow_rect, ref prev_display_mode, ref enable_auto_detect_tracking, ref current_preset);
+                        json_handler_inst.GetRecordRect3List(ref roi_list, ref ignore_roi_list, ref base_pos, ref fov, ref mirror, ref y_offset, ref display_mode, ref fix_rect_list, ref project_yellow_rect, ref preset_id, ref enable_auto_detect_tracking, ref current_preset);
                     }
                     break;
             }
@@ -440,7 +440,7 @@ namespace DalteLio
             bool mirror_setting = false;
             float crop_y_offset = 0.0f;
             int display_mode = 0;
-            int prev_display_mode = 0;
+            int preset_id = 0;
             bool project_yellow_rect = false;
             bool enable_auto_detect_tracking = false;
             JSONHandler.PresetItems current_preset = new JSONHandler.PresetItems();
@@ -457,17 +457,17 @@ namespace DalteLio
             {
                 case 1:
                     {
-                        json_handler_inst.GetRecordRect1List(ref org_rect_list, ref org_ignore_rect_list, ref base_pos, ref fov_setting, ref mirror_setting, ref crop_y_offset, ref display_mode, ref fixed_rect_list, ref project_yellow_rect, ref prev_display_mode, ref enable_auto_detect_tracking, ref current_preset);
+                        json_handler_inst.GetRecordRect1List(ref org_rect_list, ref org_ignore_rect_list, ref base_pos, ref fov_setting, ref mirror_setting, ref crop_y_offset, ref display_mode, ref fixed_rect_list, ref project_yellow_rect, ref preset_id, ref enable_auto_detect_tracking, ref current_preset);
                     }
                     break;
                 case 2:
                     {
-                        json_handler_inst.GetRecordRect2List(ref org_rect_list, ref org_ignore_rect_list, ref base_pos, ref fov_setting, ref mirror_setting, ref crop_y_offset, ref display_mode, ref fixed_rect_list, ref project_yellow_rect, ref prev_display_mode, ref enable_auto_detect_tracking, ref current_preset);
+                        json_handler_inst.GetRecordRect2List(ref org_rect_list, ref org_ignore_rect_list, ref base_pos, ref fov_setting, ref mirror_setting, ref crop_y_offset, ref display_mode, ref fixed_rect_list, ref project_yellow_rect, ref preset_id, ref enable_auto_detect_tracking, ref current_preset);
                     }
                     break;
                 case 3:
                     {
-                        json_handler_inst.GetRecordRect3List(ref org_rect_list, ref org_ignore_rect_list, ref base_pos, ref fov_setting, ref mirror_setting, ref crop_y_offset, ref display_mode, ref fixed_rect_list, ref project_yellow_rect, ref prev_display_mode, ref enable_auto_detect_tracking, ref current_preset);
+                        json_handler_inst.GetRecordRect3List(ref org_rect_list, ref org_ignore_rect_list, ref base_pos, ref fov_setting, ref mirror_setting, ref crop_y_offset, ref display_mode, ref fixed_rect_list, ref project_yellow_rect, ref preset_id, ref enable_auto_detect_tracking, ref current_preset);
                     }
                     break;
             }
@@ -757,25 +757,24 @@ namespace DalteLio
 
             // When the record points at the custom preset, its stored values replace the custom
             // slot before they are applied.
-            if (m_preset_custom_id == prev_display_mode)
+            if (m_preset_custom_id == preset_id)
             {
                 m_preset_list[m_preset_custom_id] = current_preset;
 
                 m_apply_custom_value = true;
             }
 
-            // prev_display_mode is used as a preset index. When the combo already shows that
-            // preset, the stored values are applied below. Otherwise only the combo selection
-            // changes, and nothing below runs here.
-            if (customComboBoxPresets.SelectedIndex == prev_display_mode)
+            // When the combo already shows the record's preset, the stored values are applied
+            // below. Otherwise only the combo selection changes, and nothing below runs here.
+            if (customComboBoxPresets.SelectedIndex == preset_id)
             {
                 #region metter_update
 
-                float ev = m_preset_list[prev_display_mode].ev_value;
-                int flicker_level = m_preset_list[prev_display_mode].flickr_level;
-                int lighting_value = m_preset_list[prev_display_mode].lighting_value;
-                int gamma_value = m_preset_list[prev_display_mode].gamma_value;
-                int nr_value = m_preset_list[prev_display_mode].nr_value;
+                float ev = m_preset_list[preset_id].ev_value;
+                int flicker_level = m_preset_list[preset_id].flickr_level;
+                int lighting_value = m_preset_list[preset_id].lighting_value;
+                int gamma_value = m_preset_list[preset_id].gamma_value;
+                int nr_value = m_preset_list[preset_id].nr_value;
 
                 // Stored values are clamped to the slider ranges: EV from -2 to 2, flicker level
                 // from 0 to 2, and lighting, gamma and noise reduction from 0 to 100.
@@ -854,12 +853,12 @@ namespace DalteLio
                             SetFlickerAuto();
                         }
                         break;
-                    case (int)cupola360_ControlCore.FlickerLevel.FLICKER_50535:
+                    case (int)cupola360_ControlCore.FlickerLevel.FLICKER_50HZ:
                         {
                             SetFlicker50Hz();
                         }
                         break;
-                    case (int)cupola360_ControlCore.FlickerLevel.FLICKER_60535:
+                    case (int)cupola360_ControlCore.FlickerLevel.FLICKER_60HZ:
                         {
                             SetFlicker60Hz();
                         }
@@ -970,7 +969,7 @@ namespace DalteLio
             }
             else
             {
-                customComboBoxPresets.SelectedIndex = prev_display_mode;
+                customComboBoxPresets.SelectedIndex = preset_id;
             }
         }
 

@@ -29,8 +29,8 @@ namespace DalteLio
         public enum FlickerLevel
         {
             FLICKER_AUTO = 0,
-            FLICKER_50535,
-            FLICKER_60535,
+            FLICKER_50HZ,
+            FLICKER_60HZ,
             FLICKER_AUTO_DISABLE
         }
     }
