@@ -305,7 +305,7 @@ namespace DalteLio
                     m_auto_detect_scan_timer.Stop();
                     // In display modes 1, 7 and 8 the new detect buttons stay disabled after the
                     // scan ends.
-                    if (m_currentDisplaymode != 1 && m_currentDisplaymode != 7 && m_currentDisplaymode != 8)
+                    if (m_currentDisplaymode != (int)cupola360_ControlCore.DisplayMode.ITEM_FOCUS_MANUAL && m_currentDisplaymode != (int)cupola360_ControlCore.DisplayMode.ITEM_TOPDOWN && m_currentDisplaymode != (int)cupola360_ControlCore.DisplayMode.ITEM_360)
                     {
                         EnableNewDetectButtons();
                     }

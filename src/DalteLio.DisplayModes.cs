@@ -16,12 +16,12 @@ namespace DalteLio
             // audio-fit, 4 grid, 5 PIP, 6 speaker, 7 top-down, 8 panorama, 9 multi-PIP. Clicking
             // the active mode's button again is ignored, so layout and core-service calls are not
             // repeated.
-            if (m_currentDisplaymode != 1)
+            if (m_currentDisplaymode != (int)cupola360_ControlCore.DisplayMode.ITEM_FOCUS_MANUAL)
             {
                 // Any rect transform in progress is finished before the mode number changes. This
                 // keeps EndTransformRect working against the mode the transform began in.
                 if (m_rect_transforming) EndTransformRect();
-                m_currentDisplaymode = 1;
+                m_currentDisplaymode = (int)cupola360_ControlCore.DisplayMode.ITEM_FOCUS_MANUAL;
                 HidePinOption(true);
                 EnableAutoDetectButton();
                 DisableNewDetectButtons();
@@ -75,10 +75,10 @@ namespace DalteLio
 
         private void buttonDisplayModeBodyfit_Click(object sender, EventArgs e)
         {
-            if (m_currentDisplaymode != 2)
+            if (m_currentDisplaymode != (int)cupola360_ControlCore.DisplayMode.ITEM_BODY_FIT)
             {
                 if (m_rect_transforming) EndTransformRect();
-                m_currentDisplaymode = 2;
+                m_currentDisplaymode = (int)cupola360_ControlCore.DisplayMode.ITEM_BODY_FIT;
                 HidePinOption(true);
                 // Body-fit and audio-fit reuse DisplayMode.FocusMode. They differ from focus mode
                 // only by the focus policy sent next.
@@ -122,10 +122,10 @@ namespace DalteLio
 
         private void buttonDisplayModeAudiofit_Click(object sender, System.EventArgs e)
         {
-            if (m_currentDisplaymode != 3)
+            if (m_currentDisplaymode != (int)cupola360_ControlCore.DisplayMode.ITEM_AUDIO_FIT)
             {
                 if (m_rect_transforming) EndTransformRect();
-                m_currentDisplaymode = 3;
+                m_currentDisplaymode = (int)cupola360_ControlCore.DisplayMode.ITEM_AUDIO_FIT;
                 HidePinOption(true);
                 IVCCoreService_inst.SetDisplaymode(DisplayMode.FocusMode);
                 IVCCoreService_inst.EnableDrawRect(true);
@@ -167,10 +167,10 @@ namespace DalteLio
 
         private void buttonGridMode_Click(object sender, EventArgs e)
         {
-            if (m_currentDisplaymode != 4)
+            if (m_currentDisplaymode != (int)cupola360_ControlCore.DisplayMode.ITEM_GRID)
             {
                 if (m_rect_transforming) EndTransformRect();
-                m_currentDisplaymode = 4;
+                m_currentDisplaymode = (int)cupola360_ControlCore.DisplayMode.ITEM_GRID;
                 HidePinOption(false);
                 EnableAutoDetectButton();
                 EnableNewDetectButtons();
@@ -216,10 +216,10 @@ namespace DalteLio
 
         private void buttonPipMode_Click(object sender, EventArgs e)
         {
-            if (m_currentDisplaymode != 5)
+            if (m_currentDisplaymode != (int)cupola360_ControlCore.DisplayMode.ITEM_PIP)
             {
                 if (m_rect_transforming) EndTransformRect();
-                m_currentDisplaymode = 5;
+                m_currentDisplaymode = (int)cupola360_ControlCore.DisplayMode.ITEM_PIP;
                 HidePinOption(false);
                 EnableAutoDetectButton();
                 EnableNewDetectButtons();
@@ -262,10 +262,10 @@ namespace DalteLio
 
         private void buttonMultiPIPMode_Click(object sender, EventArgs e)
         {
-            if (m_currentDisplaymode != 9)
+            if (m_currentDisplaymode != (int)cupola360_ControlCore.DisplayMode.ITEM_MULTIPIP)
             {
                 if (m_rect_transforming) EndTransformRect();
-                m_currentDisplaymode = 9;
+                m_currentDisplaymode = (int)cupola360_ControlCore.DisplayMode.ITEM_MULTIPIP;
                 HidePinOption(true);
                 EnableAutoDetectButton();
                 EnableNewDetectButtons();
@@ -312,8 +312,8 @@ namespace DalteLio
             // toggles between single-speaker and multi-speaker output, but only when both
             // m_enable_single_speaker_mode and m_enable_speaker_mode are set. Otherwise a repeat
             // click does nothing, as in every other mode.
-            if (m_currentDisplaymode != 6 ||
-                (m_currentDisplaymode == 6 &&
+            if (m_currentDisplaymode != (int)cupola360_ControlCore.DisplayMode.ITEM_SPEAKTOR ||
+                (m_currentDisplaymode == (int)cupola360_ControlCore.DisplayMode.ITEM_SPEAKTOR &&
                 m_enable_single_speaker_mode &&
                 m_enable_speaker_mode))
             {
@@ -350,7 +350,7 @@ namespace DalteLio
                 // This must run before m_currentDisplaymode is set to 6 below. Otherwise the first
                 // click coming from another mode would also flip m_is_single_speaker_mode, because
                 // the check could not tell a repeat click from an entry.
-                if (m_currentDisplaymode == 6 && 
+                if (m_currentDisplaymode == (int)cupola360_ControlCore.DisplayMode.ITEM_SPEAKTOR && 
                     m_enable_single_speaker_mode && 
                     m_enable_speaker_mode)
                 {
@@ -359,7 +359,7 @@ namespace DalteLio
 
                 // Assigned only after the toggle check. Unlike the other mode handlers, which
                 // assign m_currentDisplaymode right after ending any rect transform.
-                m_currentDisplaymode = 6;
+                m_currentDisplaymode = (int)cupola360_ControlCore.DisplayMode.ITEM_SPEAKTOR;
 
                 speaker_mode_layout();
                 EnterFocusManaulMode(false);
@@ -378,10 +378,10 @@ namespace DalteLio
 
         private void buttonTopdownMode_Click(object sender, System.EventArgs e)
         {
-            if (m_currentDisplaymode != 7)
+            if (m_currentDisplaymode != (int)cupola360_ControlCore.DisplayMode.ITEM_TOPDOWN)
             {
                 if (m_rect_transforming) EndTransformRect();
-                m_currentDisplaymode = 7;
+                m_currentDisplaymode = (int)cupola360_ControlCore.DisplayMode.ITEM_TOPDOWN;
                 HidePinOption(true);
                 EnableAutoDetectButton();
                 DisableNewDetectButtons();
@@ -428,10 +428,10 @@ namespace DalteLio
 
         private void button360Mode_Click(object sender, System.EventArgs e)
         {
-            if (m_currentDisplaymode != 8)
+            if (m_currentDisplaymode != (int)cupola360_ControlCore.DisplayMode.ITEM_360)
             {
                 if (m_rect_transforming) EndTransformRect();
-                m_currentDisplaymode = 8;
+                m_currentDisplaymode = (int)cupola360_ControlCore.DisplayMode.ITEM_360;
                 HidePinOption(true);
                 EnableAutoDetectButton();
                 DisableNewDetectButtons();
@@ -499,17 +499,17 @@ namespace DalteLio
             button.ForeColor = System.Drawing.Color.FromArgb(216, 216, 216);
 
             // make default ui effect apply
-            if (m_currentFlickerSetting == 0)
+            if (m_currentFlickerSetting == (int)cupola360_ControlCore.FlickerLevel.FLICKER_AUTO)
             {
                 buttonAuto.FlatAppearance.BorderColor = m_button_color;
                 buttonAuto.ForeColor = m_button_color;
             }
-            else if (m_currentFlickerSetting == 1)
+            else if (m_currentFlickerSetting == (int)cupola360_ControlCore.FlickerLevel.FLICKER_50HZ)
             {
                 button50HZ.FlatAppearance.BorderColor = m_button_color;
                 button50HZ.ForeColor = m_button_color;
             }
-            else if (m_currentFlickerSetting == 2)
+            else if (m_currentFlickerSetting == (int)cupola360_ControlCore.FlickerLevel.FLICKER_60HZ)
             {
                 button60HZ.FlatAppearance.BorderColor = m_button_color;
                 button60HZ.ForeColor = m_button_color;
@@ -531,9 +531,9 @@ namespace DalteLio
         {
             buttonAuto.ForeColor = m_button_color;
             buttonAuto.FlatAppearance.BorderColor = m_button_color;
-            if (m_currentFlickerSetting != 0)
+            if (m_currentFlickerSetting != (int)cupola360_ControlCore.FlickerLevel.FLICKER_AUTO)
             {
-                m_currentFlickerSetting = 0;
+                m_currentFlickerSetting = (int)cupola360_ControlCore.FlickerLevel.FLICKER_AUTO;
                 button50HZ.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(216, 216, 216);
                 button50HZ.ForeColor = System.Drawing.Color.FromArgb(216, 216, 216);
                 button60HZ.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(216, 216, 216);
@@ -557,9 +557,9 @@ namespace DalteLio
         {
             button50HZ.ForeColor = m_button_color;
             button50HZ.FlatAppearance.BorderColor = m_button_color;
-            if (m_currentFlickerSetting != 1)
+            if (m_currentFlickerSetting != (int)cupola360_ControlCore.FlickerLevel.FLICKER_50HZ)
             {
-                m_currentFlickerSetting = 1;
+                m_currentFlickerSetting = (int)cupola360_ControlCore.FlickerLevel.FLICKER_50HZ;
                 buttonAuto.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(216, 216, 216);
                 buttonAuto.ForeColor = System.Drawing.Color.FromArgb(216, 216, 216);
                 button60HZ.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(216, 216, 216);
@@ -580,9 +580,9 @@ namespace DalteLio
         {
             button60HZ.ForeColor = m_button_color;
             button60HZ.FlatAppearance.BorderColor = m_button_color;
-            if (m_currentFlickerSetting != 2)
+            if (m_currentFlickerSetting != (int)cupola360_ControlCore.FlickerLevel.FLICKER_60HZ)
             {
-                m_currentFlickerSetting = 2;
+                m_currentFlickerSetting = (int)cupola360_ControlCore.FlickerLevel.FLICKER_60HZ;
                 buttonAuto.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(216, 216, 216);
                 buttonAuto.ForeColor = System.Drawing.Color.FromArgb(216, 216, 216);
                 button50HZ.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(216, 216, 216);

@@ -1057,17 +1057,17 @@ namespace DalteLio
 
             // Only display modes 1, 5 and 9 store the rectangle. In other modes the core receives
             // it but nothing is saved.
-            if (m_currentDisplaymode == 1)
+            if (m_currentDisplaymode == (int)cupola360_ControlCore.DisplayMode.ITEM_FOCUS_MANUAL)
             {
                 json_handler_inst.SetManualFocusRect(0, x_ratio, y_ratio, x_ratio + width_ratio, y_ratio,
                     x_ratio + width_ratio, y_ratio + height_ratio, x_ratio, y_ratio + height_ratio);
             }
-            else if (m_currentDisplaymode == 5)
+            else if (m_currentDisplaymode == (int)cupola360_ControlCore.DisplayMode.ITEM_PIP)
             {
                 json_handler_inst.SetPresentRect(0, x_ratio, y_ratio, x_ratio + width_ratio, y_ratio,
                     x_ratio + width_ratio, y_ratio + height_ratio, x_ratio, y_ratio + height_ratio);
             }
-            else if(m_currentDisplaymode == 9)
+            else if(m_currentDisplaymode == (int)cupola360_ControlCore.DisplayMode.ITEM_MULTIPIP)
             {
                 m_multipip_rect_x1 = x_ratio;
                 m_multipip_rect_y1 = y_ratio;

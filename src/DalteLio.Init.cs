@@ -460,7 +460,7 @@ namespace DalteLio
             if (compose_mode_enable)
             {
                 m_enabled_display_mode_list.Add(0);
-                if (default_display_mode == 0)
+                if (default_display_mode == (int)cupola360_ControlCore.DisplayMode.ITEM_COMPOSE)
                 {
                     buttonComposeMode_Click(this, new EventArgs());
                     is_default_mode_selected = true;
@@ -469,7 +469,7 @@ namespace DalteLio
             if (focus_mode_enable)
             {
                 m_enabled_display_mode_list.Add(1);
-                if (default_display_mode == 1)
+                if (default_display_mode == (int)cupola360_ControlCore.DisplayMode.ITEM_FOCUS_MANUAL)
                 {
                     buttonFocusMode_Click(this, new EventArgs());
                     is_default_mode_selected = true;
@@ -478,7 +478,7 @@ namespace DalteLio
             if (bodyfit_mode_enable)
             {
                 m_enabled_display_mode_list.Add(2);
-                if (default_display_mode == 2)
+                if (default_display_mode == (int)cupola360_ControlCore.DisplayMode.ITEM_BODY_FIT)
                 {
                     buttonDisplayModeBodyfit_Click(this, new EventArgs());
                     is_default_mode_selected = true;
@@ -487,7 +487,7 @@ namespace DalteLio
             if (audiofit_mode_enable)
             {
                 m_enabled_display_mode_list.Add(3);
-                if (default_display_mode == 3)
+                if (default_display_mode == (int)cupola360_ControlCore.DisplayMode.ITEM_AUDIO_FIT)
                 {
                     buttonDisplayModeAudiofit_Click(this, new EventArgs());
                     is_default_mode_selected = true;
@@ -496,7 +496,7 @@ namespace DalteLio
             if (grid_mode_enable)
             {
                 m_enabled_display_mode_list.Add(4);
-                if (default_display_mode == 4)
+                if (default_display_mode == (int)cupola360_ControlCore.DisplayMode.ITEM_GRID)
                 {
                     buttonGridMode_Click(this, new EventArgs());
                     is_default_mode_selected = true;
@@ -505,7 +505,7 @@ namespace DalteLio
             if (pip_mode_enable)
             {
                 m_enabled_display_mode_list.Add(5);
-                if (default_display_mode == 5)
+                if (default_display_mode == (int)cupola360_ControlCore.DisplayMode.ITEM_PIP)
                 {
                     buttonPipMode_Click(this, new EventArgs());
                     is_default_mode_selected = true;
@@ -514,7 +514,7 @@ namespace DalteLio
             if (speaker_mode_enable)
             {
                 m_enabled_display_mode_list.Add(6);
-                if (default_display_mode == 6)
+                if (default_display_mode == (int)cupola360_ControlCore.DisplayMode.ITEM_SPEAKTOR)
                 {
                     buttonSpeakerMode_Click(this, new EventArgs());
                     is_default_mode_selected = true;
@@ -523,7 +523,7 @@ namespace DalteLio
             if (topdown_mode_enable)
             {
                 m_enabled_display_mode_list.Add(7);
-                if (default_display_mode == 7)
+                if (default_display_mode == (int)cupola360_ControlCore.DisplayMode.ITEM_TOPDOWN)
                 {
                     buttonTopdownMode_Click(this, new EventArgs());
                     is_default_mode_selected = true;
@@ -532,7 +532,7 @@ namespace DalteLio
             if (panorama_mode_enable)
             {
                 m_enabled_display_mode_list.Add(8);
-                if (default_display_mode == 8)
+                if (default_display_mode == (int)cupola360_ControlCore.DisplayMode.ITEM_360)
                 {
                     button360Mode_Click(this, new EventArgs());
                     is_default_mode_selected = true;
@@ -541,7 +541,7 @@ namespace DalteLio
             if (multipip_mode_enable)
             {
                 m_enabled_display_mode_list.Add(9);
-                if (default_display_mode == 9)
+                if (default_display_mode == (int)cupola360_ControlCore.DisplayMode.ITEM_MULTIPIP)
                 {
                     buttonMultiPIPMode_Click(this, new EventArgs());
                     is_default_mode_selected = true;

@@ -458,9 +458,9 @@ namespace DalteLio
         /// used while detection is on.
         /// </summary>
         private void EnableAutoDetectButton() {
-            if (m_currentDisplaymode == 1 ||
-                m_currentDisplaymode == 7 ||
-                m_currentDisplaymode == 8)
+            if (m_currentDisplaymode == (int)cupola360_ControlCore.DisplayMode.ITEM_FOCUS_MANUAL ||
+                m_currentDisplaymode == (int)cupola360_ControlCore.DisplayMode.ITEM_TOPDOWN ||
+                m_currentDisplaymode == (int)cupola360_ControlCore.DisplayMode.ITEM_360)
             {
                 buttonAutoDetect.Enabled = false;
                 pictureBoxAutoTracking.Enabled = false;

@@ -112,9 +112,9 @@ namespace DalteLio
 
                     // When auto flicker is disabled, a preset asking for auto (0) is forced to 50
                     // Hz (1).
-                    if (json_handler_inst.GetDisableAutoFlicker() && flicker_level == 0)
+                    if (json_handler_inst.GetDisableAutoFlicker() && flicker_level == (int)cupola360_ControlCore.FlickerLevel.FLICKER_AUTO)
                     {
-                        flicker_level = 1;
+                        flicker_level = (int)cupola360_ControlCore.FlickerLevel.FLICKER_50HZ;
                     }
                     
                     if (lighting_value > 100){lighting_value = 100;}
@@ -128,13 +128,13 @@ namespace DalteLio
 
                     switch (flicker_level)
                     {
-                        case (0):
+                        case (int)cupola360_ControlCore.FlickerLevel.FLICKER_AUTO:
                             SetFlickerAuto();
                             break;
-                        case (1):
+                        case (int)cupola360_ControlCore.FlickerLevel.FLICKER_50HZ:
                             SetFlicker50Hz();
                             break;
-                        case (2):
+                        case (int)cupola360_ControlCore.FlickerLevel.FLICKER_60HZ:
                             SetFlicker60Hz();
                             break;
                     }
@@ -331,9 +331,9 @@ namespace DalteLio
                 if (flicker_level < 0) { flicker_level = 0; }
                 else if (flicker_level > 2) { flicker_level = 2; }
 
-                if (json_handler_inst.GetDisableAutoFlicker() && flicker_level == 0)
+                if (json_handler_inst.GetDisableAutoFlicker() && flicker_level == (int)cupola360_ControlCore.FlickerLevel.FLICKER_AUTO)
                 {
-                    flicker_level = 1;
+                    flicker_level = (int)cupola360_ControlCore.FlickerLevel.FLICKER_50HZ;
                 }
 
                 if (lighting_value > 100) { lighting_value = 100; }
@@ -347,13 +347,13 @@ namespace DalteLio
 
                 switch (flicker_level)
                 {
-                    case (0):
+                    case (int)cupola360_ControlCore.FlickerLevel.FLICKER_AUTO:
                         SetFlickerAuto();
                         break;
-                    case (1):
+                    case (int)cupola360_ControlCore.FlickerLevel.FLICKER_50HZ:
                         SetFlicker50Hz();
                         break;
-                    case (2):
+                    case (int)cupola360_ControlCore.FlickerLevel.FLICKER_60HZ:
                         SetFlicker60Hz();
                         break;
                 }
@@ -665,7 +665,7 @@ namespace DalteLio
 
             // Display modes 7 and 8 keep rectangle drawing off; the same rule is used when OK is
             // pressed.
-            if (m_currentDisplaymode != 7 && m_currentDisplaymode != 8)
+            if (m_currentDisplaymode != (int)cupola360_ControlCore.DisplayMode.ITEM_TOPDOWN && m_currentDisplaymode != (int)cupola360_ControlCore.DisplayMode.ITEM_360)
             {
                 IVCCoreService_inst.EnableDrawRect(true);
             }
@@ -800,7 +800,7 @@ namespace DalteLio
                 EndTransformRect();
 
                 //Custom bg in spherical mode, ignore_rect has not ready in spherical mode
-                if(m_currentDisplaymode == 7 || m_currentDisplaymode == 8)
+                if(m_currentDisplaymode == (int)cupola360_ControlCore.DisplayMode.ITEM_TOPDOWN || m_currentDisplaymode == (int)cupola360_ControlCore.DisplayMode.ITEM_360)
                 {
                     IVCCoreService_inst.EnableDrawRect(false);
                 }
@@ -821,7 +821,7 @@ namespace DalteLio
                 m_pre_FOV_setting = m_current_FOV_setting;
                 m_enter_edit_base_mode = false;
 
-                if (m_currentDisplaymode != 7 && m_currentDisplaymode != 8)
+                if (m_currentDisplaymode != (int)cupola360_ControlCore.DisplayMode.ITEM_TOPDOWN && m_currentDisplaymode != (int)cupola360_ControlCore.DisplayMode.ITEM_360)
                 {
                     IVCCoreService_inst.EnableDrawRect(true);
                 }
@@ -835,7 +835,7 @@ namespace DalteLio
                 }
 
                 // In display modes 7 and 8, editing mode 4 overrides the manual focus mode.
-                if (m_currentDisplaymode == 7 || m_currentDisplaymode == 8)
+                if (m_currentDisplaymode == (int)cupola360_ControlCore.DisplayMode.ITEM_TOPDOWN || m_currentDisplaymode == (int)cupola360_ControlCore.DisplayMode.ITEM_360)
                 {
                     focus_mode = 4;
                 }

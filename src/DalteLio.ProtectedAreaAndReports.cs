@@ -87,7 +87,7 @@ namespace DalteLio
 	            // Arrow keys nudge the manual focus rectangle either in editing mode 0 while
 	            // display mode 5 is active, or in editing mode 2 whatever the display mode. Each
 	            // press moves it by 5 units along one axis and never changes width or height.
-	            if ((currentMode == 0) && (m_currentDisplaymode == 5) ||
+	            if ((currentMode == 0) && (m_currentDisplaymode == (int)cupola360_ControlCore.DisplayMode.ITEM_PIP) ||
 	                currentMode == 2)
 	            {
                     switch (keyData)
@@ -301,7 +301,7 @@ namespace DalteLio
             m_draw_ignore_rect = !m_draw_ignore_rect;
             // The flag and image still toggle in display modes 7 and 8, but the service is not
             // told; the new state is kept only locally there.
-            if (m_currentDisplaymode != 7 && m_currentDisplaymode != 8)
+            if (m_currentDisplaymode != (int)cupola360_ControlCore.DisplayMode.ITEM_TOPDOWN && m_currentDisplaymode != (int)cupola360_ControlCore.DisplayMode.ITEM_360)
             {
                 IVCCoreService_inst.DrawIgnoreRect(m_draw_ignore_rect);
             }

@@ -100,7 +100,7 @@ namespace DalteLio
 
                 // When m_currentDisplaymode is 1, no tracked or ignored rectangles are drawn or
                 // collected. The record is then saved with empty lists.
-                if (m_currentDisplaymode != 1)
+                if (m_currentDisplaymode != (int)cupola360_ControlCore.DisplayMode.ITEM_FOCUS_MANUAL)
                 {
                     //draw current ROIs start
                     int current_manual_rect_cnt = IVCCoreService_inst.GetRectsCount();
@@ -591,7 +591,7 @@ namespace DalteLio
                     {
                         // Speaker mode already on is kept: a click there switches between single
                         // and multiple speakers.
-                        if (m_currentDisplaymode != 6)
+                        if (m_currentDisplaymode != (int)cupola360_ControlCore.DisplayMode.ITEM_SPEAKTOR)
                         {
                             buttonSpeakerMode_Click(this, new EventArgs());
                         }

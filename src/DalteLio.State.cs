@@ -42,7 +42,7 @@ namespace DalteLio {
         /// -1 means no display mode has been chosen yet.
         /// </summary>
         static int m_currentDisplaymode = -1;
-        static int m_currentFlickerSetting = 0;
+        static int m_currentFlickerSetting = (int)cupola360_ControlCore.FlickerLevel.FLICKER_AUTO;
         static int m_previousFlickerSetting = 0;
         static int m_render_video_width = 996;
         static int m_render_video_height = 503;

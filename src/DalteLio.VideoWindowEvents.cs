@@ -24,7 +24,7 @@ namespace DalteLio
             // Display mode 1 and the others differ only in the old layout: there mode 1 shows no
             // animation, while other modes start the light animation. In the new layout the face
             // animation is stopped only when tracking is off.
-            if (m_currentDisplaymode == 1)
+            if (m_currentDisplaymode == (int)cupola360_ControlCore.DisplayMode.ITEM_FOCUS_MANUAL)
             {
                 if (m_new_detect_layout)
                 {
@@ -404,7 +404,7 @@ namespace DalteLio
                 return false;
             }
             // In display modes 7 and 8 no rect can be hit, so the general menu is used.
-            if ((m_currentDisplaymode == 7) || (m_currentDisplaymode == 8)) {
+            if ((m_currentDisplaymode == (int)cupola360_ControlCore.DisplayMode.ITEM_TOPDOWN) || (m_currentDisplaymode == (int)cupola360_ControlCore.DisplayMode.ITEM_360)) {
                 return false;
             }
 
