@@ -876,7 +876,7 @@ namespace DalteLio
             custom_config_1_1.roi_record1 = rois;
             custom_config_1_1.ignore_roi_record1 = ignore_rois;
             custom_config_1_1.roi_record1_displaymode = display_mode;
-            if (custom_config_1_1.roi_record1_displaymode == 1)
+            if (custom_config_1_1.roi_record1_displaymode == (int)cupola360_ControlCore.DisplayMode.ITEM_FOCUS_MANUAL)
             {
                 //Copy the fix_rect from manual_focus_rect
                 custom_config_1_1.roi_record1_fix_rect = new List<Rect_points>();
@@ -896,7 +896,7 @@ namespace DalteLio
                     custom_config_1_1.roi_record1_fix_rect.Add(temp_r);
                 }
             }
-            else if (custom_config_1_1.roi_record1_displaymode == 5)
+            else if (custom_config_1_1.roi_record1_displaymode == (int)cupola360_ControlCore.DisplayMode.ITEM_PIP)
             {
                 //Copy the fix_rect from present_rect
                 custom_config_1_1.roi_record1_fix_rect = new List<Rect_points>();
@@ -980,7 +980,7 @@ namespace DalteLio
             custom_config_1_1.roi_record2 = rois;
             custom_config_1_1.ignore_roi_record2 = ignore_rois;
             custom_config_1_1.roi_record2_displaymode = display_mode;
-            if (custom_config_1_1.roi_record2_displaymode == 1)
+            if (custom_config_1_1.roi_record2_displaymode == (int)cupola360_ControlCore.DisplayMode.ITEM_FOCUS_MANUAL)
             {
                 //Copy the fix_rect from manual_focus_rect
                 custom_config_1_1.roi_record2_fix_rect = new List<Rect_points>();
@@ -998,7 +998,7 @@ namespace DalteLio
                     custom_config_1_1.roi_record2_fix_rect.Add(temp_r);
                 }
             }
-            else if (custom_config_1_1.roi_record2_displaymode == 5)
+            else if (custom_config_1_1.roi_record2_displaymode == (int)cupola360_ControlCore.DisplayMode.ITEM_PIP)
             {
                 //Copy the fix_rect from present_rect
                 custom_config_1_1.roi_record2_fix_rect = new List<Rect_points>();
@@ -1079,7 +1079,7 @@ namespace DalteLio
             custom_config_1_1.roi_record3 = rois;
             custom_config_1_1.ignore_roi_record3 = ignore_rois;
             custom_config_1_1.roi_record3_displaymode = display_mode;
-            if (custom_config_1_1.roi_record3_displaymode == 1)
+            if (custom_config_1_1.roi_record3_displaymode == (int)cupola360_ControlCore.DisplayMode.ITEM_FOCUS_MANUAL)
             {
                 //Copy the fix_rect from manual_focus_rect
                 custom_config_1_1.roi_record3_fix_rect = new List<Rect_points>();
@@ -1097,7 +1097,7 @@ namespace DalteLio
                     custom_config_1_1.roi_record3_fix_rect.Add(temp_r);
                 }
             }
-            else if (custom_config_1_1.roi_record3_displaymode == 5)
+            else if (custom_config_1_1.roi_record3_displaymode == (int)cupola360_ControlCore.DisplayMode.ITEM_PIP)
             {
                 //Copy the fix_rect from present_rect
                 custom_config_1_1.roi_record3_fix_rect = new List<Rect_points>();
