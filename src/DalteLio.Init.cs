@@ -608,7 +608,7 @@ namespace DalteLio
             //check default status of Auto Tracking button from registry
             RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(string.Format("Software\\PRILALOR\\{0}", typeof(Program).Assembly.GetName().Name));
             // Auto tracking is off unless the registry holds 1.
-            int auto_tracking_status_reg = (int)registryKey.GetValue("auto_tracking", (int)0);
+            int auto_tracking_status_reg = (int)registryKey.GetValue("auto_tracking", 0);
             // With the new detect layout, a stored auto-tracking state takes priority, but only
             // when its button is enabled. Otherwise launch-time auto detect is used. If neither
             // applies, both buttons are drawn in the grey idle style.

@@ -955,9 +955,9 @@ namespace DalteLio
                     {
                         // Gamma maps to a ratio of 1 - 0.6 * value / 100. For example, 100 gives
                         // 0.4 and 50 gives 0.7. A value of 0 turns the ratio off.
-                        double calc = (double)m_gamma_value * 0.6;
+                        double calc = m_gamma_value * 0.6;
 
-                        float ratio = (float)(1.0f - (double)((double)calc / 100.0f));
+                        float ratio = (float)(1.0f - calc / 100.0f);
 
                         IVCCoreService_inst.SetGammaRatio(enable, ratio);
                     }

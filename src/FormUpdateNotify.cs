@@ -206,8 +206,8 @@ namespace DalteLio
         protected override void OnPaintBackground(PaintEventArgs e)
         {
             Rectangle r = new Rectangle(0, 0, this.ClientSize.Width, this.ClientSize.Height);
-            using (SolidBrush lgb = new SolidBrush(Color.FromArgb(255, 39, 40, 45)))
-            { e.Graphics.FillRectangle(lgb, r); }
+            using (SolidBrush brush = new SolidBrush(Color.FromArgb(255, 39, 40, 45)))
+            { e.Graphics.FillRectangle(brush, r); }
         }
 
         private void OnMouseEnterCancel(object sender, EventArgs e)

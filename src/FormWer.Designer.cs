@@ -35,7 +35,7 @@ namespace DalteLio
         /// </summary>
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager dic = new System.ComponentModel.ComponentResourceManager(typeof(FormWer));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormWer));
             alphaBlendTextBoxReason = new ZBobb.AlphaBlendTextBox();
             roundedButtonCancel = new RoundedButton.RoundedButton();
             roundedButtonOK = new RoundedButton.RoundedButton();
@@ -187,7 +187,7 @@ namespace DalteLio
             Controls.Add(alphaBlendTextBoxReason);
             Controls.Add(panelCaption);
             FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
-            Icon = (System.Drawing.Icon)dic.GetObject("$this.Icon");
+            Icon = (System.Drawing.Icon)resources.GetObject("$this.Icon");
             Name = "FormWer";
             StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             Text = "Error report";
