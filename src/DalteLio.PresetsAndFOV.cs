@@ -652,7 +652,7 @@ namespace DalteLio
             // pixels to panel pixels; for width 3840 in a 960-wide panel the ratio is 4, and an
             // offset of 400 is drawn at 100, negated without the mirror.
             float total_n = m_actual_width * m_video_ratio * (1.0f / m_video_ratio);
-            float scaling_ratio = (float)total_n / panelMainMiddle.Width;
+            float scaling_ratio = total_n / panelMainMiddle.Width;
 
             m_WindowCreator.SetCurrectBasePositionOffset((int)(m_previous_base_position_offset / scaling_ratio) * (m_enable_mirror ? 1 : -1));
             m_enter_edit_base_mode = false;
