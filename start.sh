@@ -27,6 +27,13 @@ fi
 trap 'kill $services' EXIT
 export MONO_IOMAP=all LANG=en_US.UTF-8
 cd bin
+# The installer's part: a new user gets the default settings files where Mono puts ApplicationData;
+# files already there hold the user's settings and are kept.
+config="${XDG_CONFIG_HOME:-$HOME/.config}/DalteLio"
+mkdir -p "$config"
+for file in "Custom config.json" Presets.json; do
+  [ -e "$config/$file" ] || cp "customfiles/$file" "$config/"
+done
 if [ -n "${DISPLAY:-}" ]; then
   mono DalteLio.exe "$@"
 else
